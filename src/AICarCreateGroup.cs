@@ -1,0 +1,84 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Spawn points are the children of this object; their markers are hidden on Awake.
+/// </summary>
+public class AICarCreateGroup : MonoBehaviour
+{
+
+    public AICarCreatePosition[] m_AICarCreatePositionList;
+
+    private void Awake()
+    {
+        int childCount = transform.childCount;
+        m_AICarCreatePositionList = new AICarCreatePosition[childCount];
+        for (int i = 0; i < m_AICarCreatePositionList.Length; i++)
+        {
+            m_AICarCreatePositionList[i] = transform.GetChild(i).GetComponent<AICarCreatePosition>();
+            transform.GetChild(i).GetComponent<Renderer>().enabled = false;
+        }
+    }
+
+    /// <summary>
+    /// Picks length distinct spawn points at random among those with nothing inside. With fewer
+    /// free points than length, Random.Range gets an empty list and the indexing throws.
+    /// </summary>
+    public Transform[] GetCreatePositionList(int length)
+    {
+        if (length > m_AICarCreatePositionList.Length)
+        {
+            Debug.LogError("没有那么多的生成点，可以选择添加生成点个数或者减少生成的汽车个数！");
+            return null;
+        }
+        else
+        {
+            Transform[] _arrayList = new Transform[length];
+            ArrayList tempArrayList = new ArrayList();
+
+            for (int j = 0; j < m_AICarCreatePositionList.Length; j++)
+            {
+                if (!m_AICarCreatePositionList[j].IsHaveSomething())
+                {
+                    tempArrayList.Add(m_AICarCreatePositionList[j]);
+                }
+            }
+
+
+            for (int i = 0; i < length; i++)
+            {
+                int randomValue = UnityEngine.Random.Range(0, tempArrayList.Count);
+                AICarCreatePosition tempPostion = tempArrayList[randomValue] as AICarCreatePosition;
+                _arrayList[i] = tempPostion.transform;
+                tempArrayList.Remove(tempPostion);
+            }
+            return _arrayList;
+        }
+    }
+
+    /// <summary>
+    /// Returns the first length spawn points in child order, without checking whether they are
+    /// occupied.
+    /// </summary>
+    public Transform[] GetHardCreatePositionList(int length)
+    {
+        if (length > m_AICarCreatePositionList.Length)
+        {
+            Debug.LogError("没有那么多的生成点，可以选择添加生成点个数或者减少生成的汽车个数！");
+            return null;
+        }
+        else
+        {
+            Transform[] _arrayList = new Transform[length];
+
+            for (int i = 0; i < length; i++)
+            {
+                _arrayList[i] = m_AICarCreatePositionList[i].transform;
+            }
+            return _arrayList;
+        }
+    }
+
+}

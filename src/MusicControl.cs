@@ -1,0 +1,102 @@
+using UnityEngine;
+
+/// <summary>
+/// Background music singleton; _AudioEnum tracks the current track, with Length meaning none.
+/// </summary>
+public class MusicControl : MonoSingleton<MusicControl> {
+
+    AudioSource _MusicSource;
+    /// <summary>
+    /// Index 0 is Menu, 1 Game, matching MusicEnum order used as the index.
+    /// </summary>
+    AudioClip[] _AudioClip = new AudioClip[2];
+    MusicEnum _AudioEnum = MusicEnum.Length;
+
+	void Awake () {
+        if (_MusicSource == null)
+        {
+            _MusicSource = gameObject.AddComponent<AudioSource>();
+        }
+        _MusicSource.playOnAwake = false;
+        _MusicSource.loop = true;
+
+        _AudioClip[0] = getAudioClip("Audio/Music/Menu");
+        _AudioClip[1] = getAudioClip("Audio/Music/Game");
+	}
+
+    public void updateMusic(MusicEnum audioEnum)
+    {
+        if (GameSave.instance.sound)
+        {
+            PlayMusic(audioEnum);
+        }
+        else
+        {
+            StopMusic();
+        }
+    }
+    
+    public void PlayMusic(MusicEnum audioenum)
+    {
+        if (!GameSave.instance.sound)
+        {
+            _AudioEnum = MusicEnum.Length;
+            return;
+        }
+        // Asking for the track already playing does not restart it.
+        if (audioenum == _AudioEnum)
+        {
+            return;
+        }
+        if (audioenum==MusicEnum.Length){
+            return;
+        }
+        _AudioEnum = audioenum;
+        _MusicSource.Stop();
+        _MusicSource.clip = _AudioClip[(int)audioenum];
+        _MusicSource.volume = 0.5f;
+        _MusicSource.Play();
+    }
+
+    public void PauseMusic()
+    {
+        if (_MusicSource.isPlaying)
+        {
+            _MusicSource.Pause();
+        }
+    }
+
+    public void ResumeMusic()
+    {
+        // Resume replays the remembered track; when muted or none was set it clears the state.
+        if (!GameSave.instance.sound ||_AudioEnum==MusicEnum.Length){
+            _AudioEnum = MusicEnum.Length;
+            return;
+        }
+        _MusicSource.clip = _AudioClip[(int)_AudioEnum];
+        _MusicSource.volume = 0.5f;
+        _MusicSource.Play();
+        
+    }
+
+    public void StopMusic()
+    {
+        if (_MusicSource.isPlaying)
+        {
+            _MusicSource.Stop();
+        }
+        _AudioEnum = MusicEnum.Length;
+    }
+
+    AudioClip getAudioClip(string path)
+    {
+        AudioClip audio = null;
+        object objt = Resources.Load(path);
+        audio = objt as AudioClip;
+        if (audio == null)
+        {
+            Debug.LogError("警告：音效加载所传递的路径 " + path + "错误");
+        }
+        return audio;
+    }
+}

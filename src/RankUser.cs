@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class RankUser {
+
+	public string city;
+	public string country;
+	public string name;
+	public string province;
+	public int rank;
+	public int score;
+}
