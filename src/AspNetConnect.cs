@@ -1,11 +1,10 @@
 using UnityEngine;
 using KGFUtils;
-using Excel;
 using System;
 
 public class AspNetConnect : MonoSingleton<AspNetConnect> 
 {
-	private string urlHeader = "http://203.0.113.10:8004/default.aspx";
+	public string urlHeader = "http://203.0.113.10:8004/default.aspx";
 
 	public void SendHttp(string url, BestHTTP.OnRequestFinishedDelegate CB)
 	{

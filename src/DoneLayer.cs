@@ -109,12 +109,12 @@ public class DoneLayer : GamePopUpLayer {
 		GameConfig.nCrashCar += (int)destroyedCarNumber;
 		MonoSingleton<AspNetSave>.instance.setScore((int)allScore, GameConfig.nLevel);//全部得分
 		
-		MonoSingleton<AspNet>.instance.TELDAVEL_UpdateScoreOfLevel (MonoSingleton<AspNetSave>.instance.userID, GameConfig.nLevel, MonoSingleton<AspNetSave>.instance.getScoreOfLevel(GameConfig.nLevel));
-		MonoSingleton<AspNet>.instance.TELDAVEL_UpdateUser (MonoSingleton<AspNetSave>.instance.userID, MonoSingleton<Location>.instance.GetCountry(), MonoSingleton<Location>.instance.GetProvince(), MonoSingleton<Location>.instance.GetCity(),MonoSingleton<AspNetSave>.instance.getScore());
+		MonoSingleton<AspNet>.instance.LSK_UpdateScoreOfLevel (MonoSingleton<AspNetSave>.instance.userID, GameConfig.nLevel, MonoSingleton<AspNetSave>.instance.getScoreOfLevel(GameConfig.nLevel));
+		MonoSingleton<AspNet>.instance.LSK_UpdateUser (MonoSingleton<AspNetSave>.instance.userID, MonoSingleton<Location>.instance.GetCountry(), MonoSingleton<Location>.instance.GetProvince(), MonoSingleton<Location>.instance.GetCity(),MonoSingleton<AspNetSave>.instance.getScore());
 
 		// The unlock check runs only while nLevel is negative, and nLevel+1 indexes the SpaceData
 		// table.
-		if (GameConfig.nLevel < 0 && GameSave.instance.GetLevelState(GameConfig.nLevel+1) == GameSave.LevelState.Locking) {
+		if (GameConfig.nLevel < 0 && GameSave.instance.GetLevelState(GameConfig.nLevel+1) == GameSave.LevelState.Lock) {
 			if(MonoSingleton<AspNetSave>.instance.getScoreOfLevel(GameConfig.nLevel) >= GameData.instance.getSpaceData(GameConfig.nLevel+1).nUnlockScore) {
 				GameSave.instance.setLevelUnLock(GameConfig.nLevel+1);
 			}

@@ -49,7 +49,7 @@ public class FailLayer : GamePopUpLayer {
 		m_bNew = MonoSingleton<AspNetSave>.instance.setScore((int)allScore, GameConfig.nLevel);
 
 		//解锁关卡
-		if (GameConfig.nLevel < 0 && GameSave.instance.GetLevelState(GameConfig.nLevel+1) == GameSave.LevelState.Locking) {
+		if (GameConfig.nLevel < 0 && GameSave.instance.GetLevelState(GameConfig.nLevel+1) == GameSave.LevelState.Lock) {
 			if(MonoSingleton<AspNetSave>.instance.getScoreOfLevel(GameConfig.nLevel) >= GameData.instance.getSpaceData(GameConfig.nLevel+1).nUnlockScore) {
 				GameSave.instance.setLevelUnLock(GameConfig.nLevel+1);
 			}

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using UnityEngine;
-using Excel;
+using ExcelDataReader;
 
 /// <summary>
 /// Builds the price tables from text files under Resources/GameData at construction. The analysis

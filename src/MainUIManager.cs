@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 
 using System;
-using Excel;
 
 /// <summary>
 /// Drives the menu through a stack of layers in m_AllLayers, with the top entry as the visible
@@ -60,11 +59,11 @@ public class MainUIManager : MonoBehaviour
 
         if (AspNetSave.instance.userID == 0)
         {
-            AspNet.instance.TELDAVEL_GenerateUser();
+            AspNet.instance.LSK_GenerateUser();
         }
         else
         {
-            AspNet.instance.TELDAVEL_CheckUser(AspNetSave.instance.userID);
+            AspNet.instance.LSK_CheckUser(AspNetSave.instance.userID);
         }
 
         XQCameraFade.instance.updateCameraCullingMask();

@@ -69,7 +69,7 @@ public class PropButton : MonoBehaviour {
     {
         for (int i = 0; i < 6; i++)
         {
-            if ((GameConfig.nProp & (1 << i)) != 0)
+            if ((GameConfig.nProp & (1 << (int)m_PropType)) != 0)
             {
                 gameObject.SetActive(false);
                 m_InUseObj.SetActive(true);

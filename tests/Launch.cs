@@ -1,0 +1,78 @@
+// Test helper: a fresh launch of the game in its own load context (the game's static state as a new process has it, an empty GAME_DATA folder), driven through the host's own command interpreter.
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+public sealed class Launch : IDisposable
+{
+	class Context : AssemblyLoadContext
+	{
+		public Context () : base (isCollectible: true) { }
+		protected override Assembly Load (AssemblyName name)
+		{
+			string path = Path.Combine (AppContext.BaseDirectory, name.Name + ".dll");
+			return File.Exists (path) ? LoadFromAssemblyPath (path) : null;
+		}
+	}
+
+	readonly Context m_Context = new Context ();
+	readonly StringWriter m_Out = new StringWriter ();
+	readonly object m_Host;
+	public readonly string DataFolder;
+
+	public Launch (string scene = "SplashScene", string dataFolder = null)
+	{
+		DataFolder = dataFolder ?? Directory.CreateTempSubdirectory ("game-data-").FullName;
+		Environment.SetEnvironmentVariable ("GAME_DATA", DataFolder);
+		Assembly host = m_Context.LoadFromAssemblyPath (Path.Combine (AppContext.BaseDirectory, "Example.dll"));
+		m_Host = Activator.CreateInstance (host.GetType ("GameHost"), (TextWriter)m_Out);
+		m_Host.GetType ().GetMethod ("Start").Invoke (m_Host, new object[] { scene, "http://127.0.0.1:8004/default.aspx" });
+	}
+
+	/// <summary>Runs the commands, one a line, and returns what they printed.</summary>
+	public string Run (params string[] commands)
+	{
+		m_Out.GetStringBuilder ().Clear ();
+		foreach (string c in commands)
+			m_Host.GetType ().GetMethod ("Execute").Invoke (m_Host, new object[] { c });
+		return m_Out.ToString ();
+	}
+
+	public Type Type (string name)
+	{
+		foreach (Assembly a in m_Context.Assemblies)
+			if (a.GetType (name) != null) return a.GetType (name);
+		throw new ArgumentException (name);
+	}
+
+	const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance | BindingFlags.FlattenHierarchy;
+
+	/// <summary>A static member of a game type, or a member of an object (field or property).</summary>
+	public object Get (object target, string member)
+	{
+		Type t = target as Type ?? target.GetType ();
+		object self = target is Type ? null : target;
+		for (Type s = t; s != null; s = s.BaseType) {
+			FieldInfo f = s.GetField (member, All);
+			if (f != null) return f.GetValue (self);
+			PropertyInfo p = s.GetProperty (member, All);
+			if (p != null) return p.GetValue (self);
+		}
+		throw new MissingMemberException (t.Name, member);
+	}
+
+	public object Call (object target, string method, params object[] args)
+	{
+		Type t = target as Type ?? target.GetType ();
+		return t.GetMethod (method, All).Invoke (target is Type ? null : target, args);
+	}
+
+	public void Dispose ()
+	{
+		m_Context.Unload ();
+	}
+}
