@@ -110,6 +110,11 @@ public class TurntableLayer : MainUILayer {
         {
             angle += 360;
         }
+        // Segment 7 runs on past 0 degrees up to where segment 0 begins.
+        if (angle <= 3.7f)
+        {
+            angle += 360;
+        }
 
         int tempIndex = 0;
         // Each branch relies on the ones above having failed, so the thresholds must stay in

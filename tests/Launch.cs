@@ -65,6 +65,28 @@ public sealed class Launch : IDisposable
 		throw new MissingMemberException (t.Name, member);
 	}
 
+	/// <summary>Sets a static member of a game type, or a member of an object (field or property).</summary>
+	public void Set (object target, string member, object value)
+	{
+		Type t = target as Type ?? target.GetType ();
+		object self = target is Type ? null : target;
+		for (Type s = t; s != null; s = s.BaseType) {
+			FieldInfo f = s.GetField (member, All);
+			if (f != null) { f.SetValue (self, value); return; }
+			PropertyInfo p = s.GetProperty (member, All);
+			if (p != null) { p.SetValue (self, value); return; }
+		}
+		throw new MissingMemberException (t.Name, member);
+	}
+
+	/// <summary>The component of the named game or engine type on the active object of that name.</summary>
+	public object Find (string objectName, string typeName)
+	{
+		object go = Type ("UnityEngine.GameObject").GetMethod ("Find").Invoke (null, new object[] { objectName });
+		Assert.NotNull (go);
+		return go.GetType ().GetMethod ("GetComponent", new[] { typeof (Type) }).Invoke (go, new object[] { Type (typeName) });
+	}
+
 	public object Call (object target, string method, params object[] args)
 	{
 		Type t = target as Type ?? target.GetType ();
