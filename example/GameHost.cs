@@ -45,6 +45,9 @@ public class GameHost
 			EasyTouch.RaisePinch (Num (a [0]));
 			Engine.Run (0.55f);
 			break;
+		case "enter":
+			Enter (Words (arg));
+			break;
 		case "gui":
 			Engine.PressButton (arg);
 			Engine.Step ();
@@ -60,6 +63,31 @@ public class GameHost
 			break;
 		}
 		return true;
+	}
+
+	/// <summary>Splits arguments at spaces, keeping "quoted names" whole.</summary>
+	static string[] Words (string arg)
+	{
+		List<string> words = new List<string> ();
+		foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches (arg, "\"([^\"]*)\"|(\\S+)"))
+			words.Add (m.Groups [1].Success ? m.Groups [1].Value : m.Groups [2].Value);
+		return words.ToArray ();
+	}
+
+	/// <summary>Physics: the object's collider enters the trigger; both get OnTriggerEnter with the other's collider.</summary>
+	void Enter (string[] names)
+	{
+		GameObject trigger = GameObject.Find (names [0]), other = GameObject.Find (names [1]);
+		Collider t = trigger != null ? trigger.GetComponentInChildren<Collider> () : null;
+		Collider o = other != null ? other.GetComponentInChildren<Collider> () : null;
+		if (t == null || o == null) {
+			m_Out.WriteLine ("no collider for " + (t == null ? names [0] : names [1]));
+			return;
+		}
+		t.gameObject.SendMessage ("OnTriggerEnter", o, SendMessageOptions.DontRequireReceiver);
+		o.gameObject.SendMessage ("OnTriggerEnter", t, SendMessageOptions.DontRequireReceiver);
+		Engine.Step ();
+		m_Out.WriteLine (names [1] + " entered " + names [0]);
 	}
 
 	static float Num (string s) { return float.Parse (s, CultureInfo.InvariantCulture); }
