@@ -16,9 +16,18 @@ public class GameHost
 		Scenes.Register ();
 	}
 
-	/// <summary>Points the game at the leaderboard server (never the fixed address in the code), then loads the scene.</summary>
+	/// <summary>The leaderboard stand-in that Start ran (null when given a server); stopped on quit.</summary>
+	public RankServer Server;
+
+	/// <summary>Points the game at the leaderboard server (never the fixed address in the code; null: a new stand-in), then loads the scene.</summary>
 	public void Start (string scene, string server)
 	{
+		if (server == null) {
+			Server = new RankServer ();
+			Server.Start ();
+			server = Server.Url;
+			Console.Error.WriteLine ("leaderboard stand-in at " + server);
+		}
 		AspNetConnect.instance.urlHeader = server;
 		Engine.LoadScene (scene);
 	}
@@ -48,6 +57,12 @@ public class GameHost
 		case "enter":
 			Enter (Words (arg));
 			break;
+		case "type":
+			TypeInto (arg.Split (new[] { ' ' }, 2));
+			break;
+		case "hit":
+			Hit (a);
+			break;
 		case "gui":
 			Engine.PressButton (arg);
 			Engine.Step ();
@@ -57,6 +72,7 @@ public class GameHost
 			break;
 		case "quit":
 			Engine.Quit ();
+			if (Server != null) Server.Stop ();
 			return false;
 		default:
 			m_Out.WriteLine ("unknown command: " + p [0]);
@@ -90,6 +106,45 @@ public class GameHost
 		m_Out.WriteLine (names [1] + " entered " + names [0]);
 	}
 
+	/// <summary>Physics: the player's car, driving at the speed, rams AI car n (from 1) on its collider part; both go on at the common speed of an inelastic crash.</summary>
+	void Hit (string[] a)
+	{
+		MainGame game = MainGame.Instance;
+		Transform[] cars = game && game.AiCarsManager != null ? game.AiCarsManager.AICars : new Transform[0];
+		int n;
+		if (a.Length < 3 || !int.TryParse (a [0], out n) || n < 1 || n > cars.Length || !cars [n - 1]) {
+			m_Out.WriteLine ("no AI car " + (a.Length > 0 ? a [0] : string.Empty));
+			return;
+		}
+		Transform ai = cars [n - 1], part = ai.Find (a [1]);
+		Collider theirs = part != null && a [1].IndexOf ('/') < 0 ? part.GetComponent<Collider> () : null;
+		if (theirs == null) {
+			m_Out.WriteLine ("AI car " + n + " has no part " + a [1]);
+			return;
+		}
+		GameObject player = game.PlayerCar_GameObject;
+		Collider ours = player.transform.Find ("Head").GetComponent<Collider> ();
+		Rigidbody p = player.GetComponent<Rigidbody> (), o = ai.GetComponent<Rigidbody> ();
+		float speed = Num (a [2]);
+		// The car drives at the speed for a frame, so that its script has read the energy it brings into the crash; it hits at the speed that frame left.
+		player.GetComponent<EVP.VehicleController> ().speed = speed;
+		Engine.Step ();
+		speed = Vector3.Dot (p.velocity, player.transform.forward);
+		Vector3 common = player.transform.forward * (p.mass * speed / (p.mass + o.mass));
+		p.velocity = common;
+		o.velocity = common;
+		player.SendMessage ("OnCollisionEnter", Crash (ours, theirs, part.position), SendMessageOptions.DontRequireReceiver);
+		ai.gameObject.SendMessage ("OnCollisionEnter", Crash (theirs, ours, part.position), SendMessageOptions.DontRequireReceiver);
+		Engine.Step ();
+		m_Out.WriteLine ("hit AI car " + n + " on " + a [1] + " at " + speed.ToString (CultureInfo.InvariantCulture) + " m/s");
+	}
+
+	/// <summary>The collision as one car's script receives it: the contact between its collider and the other's, at the point.</summary>
+	static Collision Crash (Collider self, Collider other, Vector3 point)
+	{
+		return new Collision { contacts = new[] { new ContactPoint { thisCollider = self, otherCollider = other, point = point } } };
+	}
+
 	static float Num (string s) { return float.Parse (s, CultureInfo.InvariantCulture); }
 
 	void Tap (string name)
@@ -104,6 +159,21 @@ public class GameHost
 			return;
 		}
 		m_Out.WriteLine ("nothing tappable named " + name);
+	}
+
+	/// <summary>The keyboard: TEXT becomes the text of the active input field NAME.</summary>
+	void TypeInto (string[] w)
+	{
+		string name = w [0], text = w.Length > 1 ? w [1] : string.Empty;
+		foreach (GameObject go in Engine.Objects ()) {
+			UIInput input = go.activeInHierarchy && (go.name == name || PathOf (go.transform).EndsWith ("/" + name)) ? go.GetComponent<UIInput> () : null;
+			if (input == null) continue;
+			input.text = text;
+			Engine.Step ();
+			m_Out.WriteLine ("typed into " + name);
+			return;
+		}
+		m_Out.WriteLine ("no input field named " + name);
 	}
 
 	static string PathOf (Transform t) { return t.parent == null ? t.name : PathOf (t.parent) + "/" + t.name; }

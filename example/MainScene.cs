@@ -12,6 +12,7 @@ public static partial class Scenes
 		Transform ui = Add<UIRoot> (null, "UIRoot").transform;
 		Add<Camera> (ui, "Camera");
 		MainUIManager manager = Add<MainUIManager> (ui, "MainUIManager");
+		MenuHelpers (ui);
 
 		CoverLayer cover = Add<CoverLayer> (ui, "CoverLayer");
 		Nest (cover.m_ButtonLanguage, cover.m_SpriteCurLanguage);
@@ -73,42 +74,11 @@ public static partial class Scenes
 		WarnPanel warn = Add<WarnPanel> (ui, "WarnPanel");
 		Tappable (warn.m_GameObjCaccel.transform);
 
-		PopUpRank_Cover rank = Bare<PopUpRank_Cover> (ui, "PopUpRank_Cover");
-		PopUpRankList list = rank.m_PopUpRankList = Bare<PopUpRankList> (rank.transform, "m_PopUpRankList");
-		PopUpRankListTabs tabs = list.m_Tabs = Bare<PopUpRankListTabs> (list.transform, "m_Tabs");
-		tabs.m_PopUpRankList = list;
-		tabs.m_ImageButtonTabs = new UIButton[4];
-		for (int i = 0; i < tabs.m_ImageButtonTabs.Length; i++) {
-			// Tab i is RankType i (global, country, province, city); its label shows the tab's name.
-			tabs.m_ImageButtonTabs [i] = Add<UIButton> (tabs.transform, "m_ImageButtonTabs" + i);
-			Add<UILabel> (tabs.m_ImageButtonTabs [i].transform, "Label");
-		}
-		Wire (tabs);
-		list.m_RankListParent = Add<UIPanel> (list.transform, "m_RankListParent").gameObject;
-		Add<UIGrid> (list.m_RankListParent.transform, "Grid");
-		list.m_RankLinePrefab = Add<ALeaderboard> (assets, "RankLine").gameObject;
-		Wire (list);
-		Nest (list.m_Warn, list.m_WarnLabel);
-		Wire (rank);
-		Add<UILabel> (rank.m_ButtonMyInfo.transform, "Label");
-		Add<UILabel> (rank.m_ButtonList.transform, "Label");
-		rank.m_PopUpRankMyInfo.m_Input.label = Add<UILabel> (rank.m_PopUpRankMyInfo.m_Input.transform, "label");
-		Tappable (rank.m_PopUpRankMyInfo.generateName.transform);
-
-		PopUpRankBanner banner = Bare<PopUpRankBanner> (ui, "PopUpRankBanner");
-		// The post and rank-up parts slide in with the banner.
-		Transform slide = Add<Transform> (banner.transform, "m_gameObjectBanner");
-		banner.m_gameObjectBanner = slide.gameObject;
-		banner.m_GameObjectPost = Add<Transform> (slide, "m_GameObjectPost").gameObject;
-		banner.m_GameObjectRankUp = Add<Transform> (slide, "m_GameObjectRankUp").gameObject;
-		Wire (banner);
-		Nest (banner.m_GameObjectPost, banner.m_ButtonPost, banner.m_SpritePost);
-		Nest (banner.m_GameObjectRankUp, banner.m_ButtonShare, banner.m_LabelRank);
-		banner.m_BoxColliderColse.gameObject.AddComponent<UISprite> ();
+		GameObject[] rank = RankPopups (ui, assets);
 
 		// Inactive in the scene: MainUIManager.Awake wakes them, Start (or their own Awake/Start) hides them again.
 		manager.m_AllLayers = new MainUILayer[] { cover, choice, space, prop, shop, turntable };
-		manager.m_AllPopUp = new GameObject[] { setting.gameObject, warn.gameObject, rank.gameObject, banner.gameObject };
+		manager.m_AllPopUp = new GameObject[] { setting.gameObject, warn.gameObject, rank [0], rank [1] };
 		foreach (MainUILayer l in manager.m_AllLayers) l.gameObject.SetActive (false);
 		foreach (GameObject p in manager.m_AllPopUp) p.SetActive (false);
 

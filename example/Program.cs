@@ -5,7 +5,7 @@ public static class Program
 {
 	public static int Main (string[] args)
 	{
-		string scene = "SplashScene", server = "http://127.0.0.1:8004/default.aspx";
+		string scene = "SplashScene", server = null;
 		for (int i = 0; i + 1 < args.Length; i++)
 			if (args [i] == "--scene") scene = args [++i];
 			else if (args [i] == "--server") server = args [++i];

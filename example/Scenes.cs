@@ -11,6 +11,14 @@ public static partial class Scenes
 		Engine.RegisterScene ("SplashScene", () => Add<CoverUIManager> (null, "CoverUIManager"));
 		Engine.RegisterScene ("MainScene", MainScene);
 		Engine.RegisterScene ("LoadingScene", () => Add<LoadingScene> (null, "LoadingScene"));
+		Engine.RegisterScene ("RankTest", RankTest);
+		Engine.RegisterScene ("Intro", Intro);
+		Engine.RegisterScene ("Inventory", Inventory);
+		Engine.RegisterScene ("NavTest", NavTest);
+		Engine.RegisterScene ("Level01", () => LevelScene (true));
+		Engine.RegisterScene ("Level02", () => LevelScene (false));
+		Engine.RegisterScene ("Level03", () => LevelScene (false));
+		RacePrefabs ();
 	}
 
 	/// <summary>A new object under parent (or a root) carrying T.</summary>

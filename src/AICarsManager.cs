@@ -113,7 +113,7 @@ public class AICarsManager {
             // The exclusive upper bound of Count - 1 means the last entry is never picked.
             int index = UnityEngine.Random.Range(0, carArray.Count - 1);
             LoadObject car = (LoadObject)carArray[index];
-            carArray.Remove(index); 
+            carArray.RemoveAt(index); 
 
             GameObject newCar = GameObject.Instantiate(car.Obj, _arrayList[i].position, _arrayList[i].rotation) as GameObject;
 

@@ -42,6 +42,7 @@ public class GameDataAnalysisForExcel {
 
 		// Loading happens in the constructor, so a missing resource file throws here, when the
 		// object is built.
+		if (File.Exists (UnityEngine.Application.dataPath + "/Data/GameData.xls")) LoadXLS ();
 		LoadTxt ();
 	}
 
@@ -392,6 +393,8 @@ public class GameDataAnalysisForExcel {
 		FileStream stream = File.Open(UnityEngine.Application.dataPath + "/Data/GameData.xls", FileMode.Open, FileAccess.Read);
 
 		Debug.Log ("stream="+stream.Length);
+		// The .xls reader needs the legacy code pages, which .NET Core registers only on request.
+		System.Text.Encoding.RegisterProvider (System.Text.CodePagesEncodingProvider.Instance);
 		IExcelDataReader excelReader = ExcelReaderFactory.CreateBinaryReader(stream);
 		// 第一行是DB字段
 		do

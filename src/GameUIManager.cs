@@ -138,7 +138,7 @@ public class GameUIManager : MonoBehaviour
 	public void OnFail (uint destroyedCarNumber)
 	{
 		//已经播放“继续修理”界面
-		if (GameSystem.m_GameState != GameState.Playing)
+		if (GameSystem.m_GameState != GameState.GameOver)
 			return;
 
 		m_DestoryEnemy += destroyedCarNumber;

@@ -24,13 +24,21 @@ public sealed class Launch : IDisposable
 	readonly object m_Host;
 	public readonly string DataFolder;
 
-	public Launch (string scene = "SplashScene", string dataFolder = null)
+	/// <summary>server: the leaderboard address (null: a stand-in of its own, stopped on Dispose); address: what the location stand-in reports, as the host's --address.</summary>
+	public Launch (string scene = "SplashScene", string dataFolder = null, string server = null, string address = null)
 	{
 		DataFolder = dataFolder ?? Directory.CreateTempSubdirectory ("game-data-").FullName;
 		Environment.SetEnvironmentVariable ("GAME_DATA", DataFolder);
 		Assembly host = m_Context.LoadFromAssemblyPath (Path.Combine (AppContext.BaseDirectory, "Example.dll"));
 		m_Host = Activator.CreateInstance (host.GetType ("GameHost"), (TextWriter)m_Out);
-		m_Host.GetType ().GetMethod ("Start").Invoke (m_Host, new object[] { scene, "http://127.0.0.1:8004/default.aspx" });
+		if (address != null) Set (Type ("AndroidActivity"), "Address", address);
+		m_Host.GetType ().GetMethod ("Start").Invoke (m_Host, new object[] { scene, server });
+	}
+
+	/// <summary>The leaderboard address the game was pointed at.</summary>
+	public string Server
+	{
+		get { return (string)Get (Get (Type ("AspNetConnect"), "instance"), "urlHeader"); }
 	}
 
 	/// <summary>Runs the commands, one a line, and returns what they printed.</summary>
@@ -95,6 +103,8 @@ public sealed class Launch : IDisposable
 
 	public void Dispose ()
 	{
+		object server = Get (m_Host, "Server");
+		if (server != null) Call (server, "Stop");
 		m_Context.Unload ();
 	}
 }

@@ -39,7 +39,7 @@ public class StageTests
 			Assert.Equal (150u, game.Get (gold, "totleGold"));
 			Assert.Equal (1u, game.Get (game.Type ("GameConfig"), "nProp"));
 
-			Assert.Contains ("scene LoadingScene\n", game.Run ("tap m_ButtonCancel", "tap m_ButtonNext", "wait 0.1", "screen"));
+			Assert.Contains ("scene Level01\n", game.Run ("tap m_ButtonCancel", "tap m_ButtonNext", "wait 0.1", "screen"));
 			Assert.Equal ("Level01", game.Get (game.Type ("LoadingScene"), "curScene"));
 			Assert.Equal (1u, game.Get (game.Type ("GameConfig"), "nProp"));
 			Assert.Equal (150u, game.Get (gold, "totleGold"));

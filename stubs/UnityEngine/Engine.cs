@@ -64,10 +64,13 @@ namespace UnityEngine.Hosting
 				if (!mb.m_Started && Runs (mb)) { mb.m_Started = true; Call (mb, "Start"); }
 
 			s_FixedAccumulator += Time.deltaTime;
+			float frameDelta = Time.deltaTime;
 			while (s_FixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f) {
 				s_FixedAccumulator -= Time.fixedDeltaTime;
+				Time.deltaTime = Time.fixedDeltaTime;
 				Phase ("FixedUpdate");
 			}
+			Time.deltaTime = frameDelta;
 			Phase ("Update");
 			RunInvokes ();
 			Phase ("LateUpdate");
