@@ -24,7 +24,7 @@ public class GameHost
 	{
 		if (server == null) {
 			Server = new RankServer ();
-			Server.Start ();
+			Server.Start (Path.Combine (Application.persistentDataPath, "rankserver.txt"));
 			server = Server.Url;
 			Console.Error.WriteLine ("leaderboard stand-in at " + server);
 		}

@@ -66,7 +66,7 @@ public static partial class Scenes
 		go.target.position = new Vector3 (10, 0, 20);
 	}
 
-	/// <summary>The menu's small helpers under the UI root: the billing user's id, a width-adapted node, a texture from bytes, a localised image and the legacy leaderboard panel.</summary>
+	/// <summary>The menu's small helpers under the UI root: the billing user's id, a width-adapted node, a texture from bytes and a localised image.</summary>
 	public static void MenuHelpers (Transform ui)
 	{
 		Add<MainUserID> (ui, "MainUserID");
@@ -77,7 +77,11 @@ public static partial class Scenes
 		image.spriteName = "Title";
 		image.transform.localPosition = new Vector3 (10.4f, -20.6f, 0);
 		image.gameObject.AddComponent<LocalizationImages> ();
+	}
 
+	/// <summary>The legacy leaderboard panel, which no script opens or fills: three numbered lines and the player's own.</summary>
+	public static void LegacyLeaderboard (Transform ui)
+	{
 		LeaderboardPanel board = Add<LeaderboardPanel> (ui, "LeaderboardPanel");
 		// The lines sit in the grid, inside the scrolled panel whose parent shows and hides the list.
 		Transform list = Add<Transform> (board.transform, "List");

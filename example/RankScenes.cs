@@ -49,6 +49,7 @@ public static partial class Scenes
 		Transform ui = Add<UIRoot> (null, "UIRoot").transform;
 		Add<Camera> (ui, "Camera");
 		RankPopups (ui, assets);
+		LegacyLeaderboard (ui);
 		Add<ExampleRank> (null, "ExampleRank");
 	}
 }

@@ -213,14 +213,17 @@ public class OtherTests
 			game.Set (game.Type ("AndroidActivity"), "UserId", "10086");
 			string screen = game.Run ("wait 2", "screen");
 			Assert.Contains ("label UIRoot/MainUserID/_LabelUserID \"用户ID:10086\"", screen);
-			for (int i = 1; i <= 3; i++)
-				Assert.Contains ("label UIRoot/LeaderboardPanel/List/_Panel/_Grid/Line" + (i - 1) + "/_LabelIndex \"No." + i + "\"", screen);
 			// Localised image: same sprite, placed on whole units.
 			Assert.Contains ("sprite UIRoot/LocalizationImages [Title]", screen);
 			Assert.Equal (-21f, game.Get (game.Get (game.Find ("LocalizationImages", "UnityEngine.Transform"), "localPosition"), "y"));
 			// 960x640 at 1080 units high is 1620 units wide: 1.5 times the 1080 design width.
 			Assert.Equal (1.5f, game.Get (game.Get (game.Find ("UINodeAdaptation", "UnityEngine.Transform"), "localScale"), "x"));
 			Assert.Equal (1, game.Get (game.Get (game.Find ("UINodeTexture", "UITexture"), "mainTexture"), "width"));
+		}
+		using (Launch rank = new Launch ("RankTest")) {
+			string screen = rank.Run ("wait 1", "screen");
+			for (int i = 1; i <= 3; i++)
+				Assert.Contains ("label UIRoot/LeaderboardPanel/List/_Panel/_Grid/Line" + (i - 1) + "/_LabelIndex \"No." + i + "\"", screen);
 		}
 	}
 

@@ -1,4 +1,5 @@
 // J1's leaderboard account, J5's stage rank, J11 online leaderboard, J23's RankTest scene; each launch has its own leaderboard stand-in unless given another's address.
+using System.IO;
 using Xunit;
 
 public class RankTests
@@ -40,7 +41,8 @@ public class RankTests
 			game.Run (ToRankWindow);
 			Assert.True ((bool)game.Get (Save (game), "enablePost"));
 		}
-		// A new stand-in answers "no user" to the saved id.
+		// A server that lost the account answers "no user" to the saved id.
+		File.Delete (Path.Combine (folder, "rankserver.txt"));
 		using (Launch again = new Launch (dataFolder: folder)) {
 			again.Run ("wait 2");
 			Assert.False ((bool)again.Get (Save (again), "enablePost"));

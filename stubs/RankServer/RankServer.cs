@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -29,9 +30,20 @@ public class RankServer
 	/// <summary>The address to put in AspNetConnect.urlHeader, e.g. "http://127.0.0.1:40123/default.aspx".</summary>
 	public string Url { get; private set; }
 
-	/// <summary>Listens on a free port of 127.0.0.1 and answers on its own thread until Stop.</summary>
-	public void Start ()
+	string m_Store;
+
+	/// <summary>Listens on a free port of 127.0.0.1 and answers on its own thread until Stop. With a store file the users
+	/// outlive the app, as on the real server: read from it here, written to it on Stop.</summary>
+	public void Start (string store = null)
 	{
+		m_Store = store;
+		if (store != null && File.Exists (store))
+			foreach (string line in File.ReadAllLines (store)) {
+				string[] c = line.Split ('|');
+				User u = new User { id = int.Parse (c [0]), name = c [1], country = c [2], province = c [3], city = c [4], score = int.Parse (c [5]) };
+				for (int i = 6; i + 1 < c.Length; i += 2) u.levels [int.Parse (c [i])] = int.Parse (c [i + 1]);
+				m_Users.Add (u);
+			}
 		while (m_Listener == null) {
 			TcpListener probe = new TcpListener (IPAddress.Loopback, 0);
 			probe.Start ();
@@ -58,6 +70,16 @@ public class RankServer
 		if (m_Listener == null) return;
 		m_Listener.Close ();
 		m_Listener = null;
+		if (m_Store == null) return;
+		List<string> lines = new List<string> ();
+		lock (m_Users)
+			foreach (User u in m_Users) {
+				string line = string.Join ("|", u.id, u.name, u.country, u.province, u.city, u.score);
+				foreach (KeyValuePair<int, int> l in u.levels) line += "|" + l.Key + "|" + l.Value;
+				lines.Add (line);
+			}
+		Directory.CreateDirectory (Path.GetDirectoryName (m_Store));
+		File.WriteAllLines (m_Store, lines);
 	}
 
 	void Serve ()
