@@ -106,16 +106,7 @@ public static partial class Scenes
 	{
 		GameUIManager manager = Bare<GameUIManager> (ui, "GameUIManager");
 		GamePropLayer prop = manager.m_PropLayer = Bare<GamePropLayer> (manager.transform, "m_PropLayer");
-		Transform props = Add<Transform> (prop.transform, "Props");
-		prop.m_PropButtons = new PropButton[6];
-		for (int i = 0; i < prop.m_PropButtons.Length; i++) {
-			// As on the menu's power-up screen: the price label below the button and "Sprite - InUse" beside it.
-			Transform slot = Add<Transform> (props, "Prop" + i);
-			PropButton b = prop.m_PropButtons [i] = Tappable (Bare<PropButton> (slot, "m_PropButtons" + i));
-			b.m_PropType = (PropType)i;
-			Add<UILabel> (b.transform, "m_GoldLable");
-			Add<UISprite> (slot, "Sprite - InUse");
-		}
+		prop.m_PropButtons = PropButtons (prop.transform);
 		Wire (prop);
 		Tappable (prop.m_Retry.transform);
 		Tappable (prop.m_Close.transform);

@@ -40,16 +40,7 @@ public static partial class Scenes
 		Nest (info.m_GameObjRank, info.m_LabelRank);
 
 		PropLayer prop = Add<PropLayer> (ui, "PropLayer");
-		Transform props = Add<Transform> (prop.transform, "Props");
-		prop.m_PropButtons = new PropButton[6];
-		for (int i = 0; i < prop.m_PropButtons.Length; i++) {
-			// PropButton.Awake finds the layer three parents up, its price label below and "Sprite - InUse" beside it.
-			Transform slot = Add<Transform> (props, "Prop" + i);
-			PropButton b = prop.m_PropButtons [i] = Tappable (Bare<PropButton> (slot, "m_PropButtons" + i));
-			b.m_PropType = (PropType)i;
-			Add<UILabel> (b.transform, "m_GoldLable");
-			Add<UISprite> (slot, "Sprite - InUse");
-		}
+		prop.m_PropButtons = PropButtons (prop.transform);
 
 		ShopLayer shop = Add<ShopLayer> (ui, "ShopLayer");
 		Nest (shop.m_GameObjCountDown, shop.m_LabelCountDown);
@@ -126,5 +117,21 @@ public static partial class Scenes
 	{
 		c.gameObject.AddComponent<BoxCollider> ();
 		return c;
+	}
+
+	/// <summary>The six power-up buttons of a layer, m_PropType 0..5.</summary>
+	static PropButton[] PropButtons (Transform layer)
+	{
+		Transform props = Add<Transform> (layer, "Props");
+		PropButton[] buttons = new PropButton[6];
+		for (int i = 0; i < buttons.Length; i++) {
+			// PropButton.Awake finds the layer three parents up, its price label below and "Sprite - InUse" beside it.
+			Transform slot = Add<Transform> (props, "Prop" + i);
+			PropButton b = buttons [i] = Tappable (Bare<PropButton> (slot, "m_PropButtons" + i));
+			b.m_PropType = (PropType)i;
+			Add<UILabel> (b.transform, "m_GoldLable");
+			Add<UISprite> (slot, "Sprite - InUse");
+		}
+		return buttons;
 	}
 }

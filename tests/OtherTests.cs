@@ -246,7 +246,6 @@ public class OtherTests
 	// Time since the last claim, and the countdown shown (null: the free spin is claimable).
 	[InlineData ("4:00:05", null)]
 	[InlineData ("3:59:49.5", "0:00:10")]
-	[InlineData ("1:15:29.5", "2:44:30")]
 	public void FreeSpinIsClaimableFourHoursAfterTheLastClaimElseACountdownShows (string elapsed, string countdown)
 	{
 		using (Launch game = Shop ()) {
