@@ -107,16 +107,6 @@ public static partial class Scenes
 		return shadow.gameObject;
 	}
 
-	/// <summary>The yellow bar that trails the health slider, as wide as the full health sprite.</summary>
-	public static BloodYellow BloodYellowBar (Transform parent, UISlider health, UIBasicSprite full)
-	{
-		BloodYellow bar = Bare<BloodYellow> (parent, "BloodYellow");
-		bar.gameObject.AddComponent<UISprite> ().width = full.width;
-		bar.m_UISlider = health;
-		bar.other_sprite = full;
-		return bar;
-	}
-
 	/// <summary>The player's shield rings: a holder the bar hides when spent, four rings and the guard effect.</summary>
 	public static ShieldBar ShieldRings (Transform car)
 	{

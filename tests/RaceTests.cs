@@ -32,6 +32,22 @@ public class RaceTests
 	static object Gold (Launch game) { return game.Get (game.Type ("GoldManager"), "instance"); }
 
 	[Fact]
+	public void RaceHelpersShowTheShieldRingsTheAIShadowAndTheDamageNumber ()
+	{
+		using (Launch game = Race ("Level02")) {
+			object shield = game.Find ("ShieldBar", "ShieldBar");
+			Assert.Equal (4, game.Get (shield, "currentShieldValue"));
+			foreach (object ring in (Array)game.Get (shield, "shields"))
+				Assert.True ((bool)game.Get (game.Get (ring, "gameObject"), "activeSelf"));
+			// The shadow floats 3 units above the AI car it follows.
+			object shadow = game.Find ("CarShadowProjector(Clone)", "AICarShadow");
+			float above = (float)game.Get (game.Get (game.Get (shadow, "transform"), "position"), "y") - (float)game.Get (game.Get (game.Get (shadow, "lookAtTarget"), "position"), "y");
+			Assert.Equal (3f, above, 3);
+			Assert.Contains ("label UIDropOfBloodPanel(Clone)/Label_BloodNumber \"-", game.Run ("hit 1 Body 10", "screen"));
+		}
+	}
+
+	[Fact]
 	public void RaceStartsFromPowerUpsWithTheFlightTheBannerReadyGoAndTheGuide ()
 	{
 		using (Launch game = new Launch ()) {
