@@ -89,7 +89,6 @@ namespace UnityEngine
 		}
 
 		public static int NameToLayer (string layerName) { return Array.IndexOf (Names, layerName); }
-		public static string LayerToName (int layer) { return Names [layer] ?? string.Empty; }
 		public static int GetMask (params string[] layerNames)
 		{
 			int mask = 0;

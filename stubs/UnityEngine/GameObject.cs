@@ -162,7 +162,6 @@ namespace UnityEngine
 				if (go.tag == tag && go.activeInHierarchy) return go;
 			return null;
 		}
-		public static GameObject FindGameObjectWithTag (string tag) { return FindWithTag (tag); }
 	}
 
 	public class Component : Object
@@ -202,7 +201,6 @@ namespace UnityEngine
 				Engine.EnabledChanged (this);
 			}
 		}
-		public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -215,6 +213,5 @@ namespace UnityEngine
 		public void CancelInvoke (string methodName) { Engine.CancelInvoke (this, methodName); }
 		public bool IsInvoking () { return Engine.IsInvoking (this, null); }
 		public bool IsInvoking (string methodName) { return Engine.IsInvoking (this, methodName); }
-		public static void print (object message) { Debug.Log (message); }
 	}
 }

@@ -57,7 +57,6 @@ namespace UnityEngine
 		public float magnitude { get { return Mathf.Sqrt (x * x + y * y + z * z); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public Vector3 normalized { get { float m = magnitude; return m > 1E-05f ? this / m : zero; } }
-		public void Normalize () { this = normalized; }
 		public void Set (float nx, float ny, float nz) { x = nx; y = ny; z = nz; }
 		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
@@ -75,8 +74,6 @@ namespace UnityEngine
 			float d = Mathf.Sqrt (from.sqrMagnitude * to.sqrMagnitude);
 			return d < 1E-15f ? 0f : Mathf.Acos (Mathf.Clamp (Dot (from, to) / d, -1f, 1f)) * Mathf.Rad2Deg;
 		}
-		public static Vector3 Project (Vector3 v, Vector3 n) { float s = Dot (n, n); return s < Mathf.Epsilon ? zero : n * Dot (v, n) / s; }
-		public static Vector3 ClampMagnitude (Vector3 v, float max) { return v.sqrMagnitude > max * max ? v.normalized * max : v; }
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator - (Vector3 a) { return new Vector3 (-a.x, -a.y, -a.z); }
@@ -170,16 +167,6 @@ namespace UnityEngine
 			return q;
 		}
 
-		public static Quaternion Slerp (Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01 (t);
-			float d = Dot (a, b);
-			if (d < 0f) { b = new Quaternion (-b.x, -b.y, -b.z, -b.w); d = -d; }
-			if (d > 0.9995f) return Lerp (a, b, t);
-			float th = Mathf.Acos (d), s = Mathf.Sin (th);
-			float wa = Mathf.Sin ((1f - t) * th) / s, wb = Mathf.Sin (t * th) / s;
-			return new Quaternion (a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-		}
 		public static Quaternion Lerp (Quaternion a, Quaternion b, float t)
 		{
 			t = Mathf.Clamp01 (t);
@@ -227,7 +214,6 @@ namespace UnityEngine
 		public static Color green { get { return new Color (0, 1, 0); } }
 		public static Color blue { get { return new Color (0, 0, 1); } }
 		public static Color white { get { return new Color (1, 1, 1); } }
-		public static Color black { get { return new Color (0, 0, 0); } }
 		public static Color yellow { get { return new Color (1, 0.921568632f, 0.0156862754f); } }
 		public static Color gray { get { return new Color (0.5f, 0.5f, 0.5f); } }
 		public static Color clear { get { return new Color (0, 0, 0, 0); } }
@@ -262,15 +248,10 @@ namespace UnityEngine
 		public static float Tan (float f) { return (float)Math.Tan (f); }
 		public static float Asin (float f) { return (float)Math.Asin (f); }
 		public static float Acos (float f) { return (float)Math.Acos (f); }
-		public static float Atan (float f) { return (float)Math.Atan (f); }
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
-		public static float Pow (float f, float p) { return (float)Math.Pow (f, p); }
 		public static float Sign (float f) { return f >= 0f ? 1f : -1f; }
 		public static float Floor (float f) { return (float)Math.Floor (f); }
-		public static float Ceil (float f) { return (float)Math.Ceiling (f); }
 		public static float Round (float f) { return (float)Math.Round (f); }
-		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
-		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
 		public static int RoundToInt (float f) { return (int)Math.Round (f); }
 		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp (int v, int min, int max) { return v < min ? min : v > max ? max : v; }
@@ -288,6 +269,5 @@ namespace UnityEngine
 			if (-maxDelta < d && d < maxDelta) return target;
 			return MoveTowards (current, current + d, maxDelta);
 		}
-		public static bool Approximately (float a, float b) { return Abs (b - a) < Max (1E-06f * Max (Abs (a), Abs (b)), Epsilon * 8f); }
 	}
 }

@@ -41,7 +41,6 @@ namespace UnityEngine
 		public static void Destroy (Object obj, float t) { if (obj) Engine.ScheduleDestroy (obj, t); }
 		public static void DestroyObject (Object obj) { Destroy (obj, 0f); }
 		public static void DestroyObject (Object obj, float t) { Destroy (obj, t); }
-		public static void DestroyImmediate (Object obj) { if (obj) Engine.DestroyNow (obj); }
 
 		public static void DontDestroyOnLoad (Object obj)
 		{

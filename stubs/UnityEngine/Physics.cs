@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody> (); } }
 	}
 	public class BoxCollider : Collider
 	{
@@ -38,11 +37,9 @@ namespace UnityEngine
 	public class Collision
 	{
 		public ContactPoint[] contacts;
-		public Vector3 relativeVelocity;
 		public Collider collider { get { return contacts [0].otherCollider; } }
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public struct RaycastHit
@@ -97,9 +94,6 @@ namespace UnityEngine
 
 	public class NavMeshAgent : Behaviour
 	{
-		public float speed = 3.5f;
-		public Vector3 destination;
 		public bool CalculatePath (Vector3 targetPosition, NavMeshPath path) { return NavMesh.CalculatePath (transform.position, targetPosition, -1, path); }
-		public bool SetDestination (Vector3 target) { destination = target; return true; }
 	}
 }

@@ -118,7 +118,6 @@ namespace UnityEngine
 		}
 
 		public static void SetInt (string key, int value) { Values [key] = "i" + value; }
-		public static void SetFloat (string key, float value) { Values [key] = "f" + value.ToString ("R", System.Globalization.CultureInfo.InvariantCulture); }
 		public static void SetString (string key, string value) { Values [key] = "s" + value; }
 		public static int GetInt (string key) { return GetInt (key, 0); }
 		public static int GetInt (string key, int defaultValue)
@@ -126,20 +125,12 @@ namespace UnityEngine
 			string v;
 			return Values.TryGetValue (key, out v) && v [0] == 'i' ? int.Parse (v.Substring (1)) : defaultValue;
 		}
-		public static float GetFloat (string key) { return GetFloat (key, 0f); }
-		public static float GetFloat (string key, float defaultValue)
-		{
-			string v;
-			return Values.TryGetValue (key, out v) && v [0] == 'f' ? float.Parse (v.Substring (1), System.Globalization.CultureInfo.InvariantCulture) : defaultValue;
-		}
 		public static string GetString (string key) { return GetString (key, string.Empty); }
 		public static string GetString (string key, string defaultValue)
 		{
 			string v;
 			return Values.TryGetValue (key, out v) && v [0] == 's' ? v.Substring (1) : defaultValue;
 		}
-		public static bool HasKey (string key) { return Values.ContainsKey (key); }
-		public static void DeleteKey (string key) { Values.Remove (key); }
 		public static void DeleteAll () { Values.Clear (); }
 		public static void Save ()
 		{

@@ -36,8 +36,6 @@ namespace UnityEngine
 		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild (int index) { return m_Children [index]; }
 		public IEnumerator GetEnumerator () { return m_Children.ToArray ().GetEnumerator (); }
-		public bool IsChildOf (Transform p) { for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
-		public void DetachChildren () { foreach (Transform c in m_Children.ToArray ()) c.parent = null; }
 
 		/// <summary>Finds a child by name or by path ("Body/BrakeLight_L"), inactive children included.</summary>
 		public Transform Find (string path)
@@ -83,7 +81,6 @@ namespace UnityEngine
 			return new Vector3 (s.x != 0 ? l.x / s.x : 0, s.y != 0 ? l.y / s.y : 0, s.z != 0 ? l.z / s.z : 0);
 		}
 		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection (Vector3 d) { return Quaternion.Inverse (rotation) * d; }
 
 		public void Translate (Vector3 t) { Translate (t, Space.Self); }
 		public void Translate (Vector3 t, Space relativeTo) { position += relativeTo == Space.World ? t : TransformDirection (t); }
@@ -104,13 +101,6 @@ namespace UnityEngine
 			if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis (angle, axis);
 			else rotation = Quaternion.AngleAxis (angle, axis) * rotation;
 		}
-		public void RotateAround (Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis (angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-
 		public void LookAt (Transform target) { LookAt (target.position, Vector3.up); }
 		public void LookAt (Vector3 worldPosition) { LookAt (worldPosition, Vector3.up); }
 		public void LookAt (Vector3 worldPosition, Vector3 worldUp)
