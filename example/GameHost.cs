@@ -147,13 +147,21 @@ public class GameHost
 
 	static float Num (string s) { return float.Parse (s, CultureInfo.InvariantCulture); }
 
-	void Tap (string name)
+	/// <summary>The first active object named name (or ending in the path name) that carries T, and that T.</summary>
+	static T Named<T> (string name) where T : Component
 	{
 		foreach (GameObject go in Engine.Objects ()) {
-			if (!go.activeInHierarchy || (go.name != name && !PathOf (go.transform).EndsWith ("/" + name))) continue;
-			Collider c = go.GetComponent<Collider> ();
-			if (c == null || !c.enabled) continue;
-			go.SendMessage ("OnClick", SendMessageOptions.DontRequireReceiver);
+			T c = go.activeInHierarchy && (go.name == name || PathOf (go.transform).EndsWith ("/" + name)) ? go.GetComponent<T> () : null;
+			if (c != null && (!(c is Collider) || ((Collider)(object)c).enabled)) return c;
+		}
+		return null;
+	}
+
+	void Tap (string name)
+	{
+		Collider c = Named<Collider> (name);
+		if (c != null) {
+			c.gameObject.SendMessage ("OnClick", SendMessageOptions.DontRequireReceiver);
 			Engine.Step ();
 			m_Out.WriteLine ("tapped " + name);
 			return;
@@ -165,9 +173,8 @@ public class GameHost
 	void TypeInto (string[] w)
 	{
 		string name = w [0], text = w.Length > 1 ? w [1] : string.Empty;
-		foreach (GameObject go in Engine.Objects ()) {
-			UIInput input = go.activeInHierarchy && (go.name == name || PathOf (go.transform).EndsWith ("/" + name)) ? go.GetComponent<UIInput> () : null;
-			if (input == null) continue;
+		UIInput input = Named<UIInput> (name);
+		if (input != null) {
 			input.text = text;
 			Engine.Step ();
 			m_Out.WriteLine ("typed into " + name);

@@ -96,8 +96,7 @@ public static partial class Scenes
 		Transform ui = Add<UIRoot> (null, "UIRoot").transform;
 		Add<Camera> (ui, "Camera");
 		RaceUI (ui, assets);
-		WarnPanel warn = Add<WarnPanel> (ui, "WarnPanel");
-		Tappable (warn.m_GameObjCaccel.transform);
+		Warning (ui);
 		RankPopups (ui, assets);
 	}
 
@@ -150,11 +149,6 @@ public static partial class Scenes
 
 		manager.m_FailLayer.m_NewRecord.AddComponent<UISprite> ().spriteName = "NewRecord";
 
-		GameShopLayer shop = manager.m_ShopLayer;
-		for (int i = 0; i < 6; i++) {
-			// GameShopLayer.Awake takes these in child order and gives child i the gold pack 5 - i.
-			ShopGoldButton b = Tappable (Add<ShopGoldButton> (shop.m_GameObjItemsParent.transform, "m_ShopGoldButtons" + i));
-			Nest (b.m_GameObjBound, b.m_LabelBoundIcon);
-		}
+		GoldPacks (manager.m_ShopLayer.m_GameObjItemsParent.transform);
 	}
 }

@@ -44,11 +44,7 @@ public static partial class Scenes
 
 		ShopLayer shop = Add<ShopLayer> (ui, "ShopLayer");
 		Nest (shop.m_GameObjCountDown, shop.m_LabelCountDown);
-		for (int i = 0; i < 6; i++) {
-			// ShopLayer.Awake takes these in child order and gives child i the gold pack 5 - i.
-			ShopGoldButton b = Tappable (Add<ShopGoldButton> (shop.m_GameObjItemsParent.transform, "m_ShopGoldButtons" + i));
-			Nest (b.m_GameObjBound, b.m_LabelBoundIcon);
-		}
+		GoldPacks (shop.m_GameObjItemsParent.transform);
 
 		TurntableLayer turntable = Add<TurntableLayer> (ui, "TurntableLayer");
 		Tappable (turntable.m_GameObjectClose.transform);
@@ -62,8 +58,7 @@ public static partial class Scenes
 		for (int i = 0; i < setting.m_SpriteLanguages.Length; i++)
 			setting.m_SpriteLanguages [i] = Tappable (Add<UISprite> (setting.m_PopList.transform, "m_SpriteLanguages" + i));
 
-		WarnPanel warn = Add<WarnPanel> (ui, "WarnPanel");
-		Tappable (warn.m_GameObjCaccel.transform);
+		WarnPanel warn = Warning (ui);
 
 		GameObject[] rank = RankPopups (ui, assets);
 
@@ -117,6 +112,23 @@ public static partial class Scenes
 	{
 		c.gameObject.AddComponent<BoxCollider> ();
 		return c;
+	}
+
+	/// <summary>The six gold pack buttons of a shop; its Awake takes them in child order and gives child i the gold pack 5 - i.</summary>
+	static void GoldPacks (Transform parent)
+	{
+		for (int i = 0; i < 6; i++) {
+			ShopGoldButton b = Tappable (Add<ShopGoldButton> (parent, "m_ShopGoldButtons" + i));
+			Nest (b.m_GameObjBound, b.m_LabelBoundIcon);
+		}
+	}
+
+	/// <summary>The warning popup, its cancel area tappable.</summary>
+	static WarnPanel Warning (Transform ui)
+	{
+		WarnPanel warn = Add<WarnPanel> (ui, "WarnPanel");
+		Tappable (warn.m_GameObjCaccel.transform);
+		return warn;
 	}
 
 	/// <summary>The six power-up buttons of a layer, m_PropType 0..5.</summary>
