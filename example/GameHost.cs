@@ -126,10 +126,14 @@ public class GameHost
 		Collider ours = player.transform.Find ("Head").GetComponent<Collider> ();
 		Rigidbody p = player.GetComponent<Rigidbody> (), o = ai.GetComponent<Rigidbody> ();
 		float speed = Num (a [2]);
-		// The car drives at the speed for a frame, so that its script has read the energy it brings into the crash; it hits at the speed that frame left.
-		player.GetComponent<EVP.VehicleController> ().speed = speed;
+		// The car drives at the speed for a frame, so that its script has read the energy it brings into the crash.
+		// Its controller rests that frame, so a physics step (five frames in six) cannot slow it first.
+		EVP.VehicleController drive = player.GetComponent<EVP.VehicleController> ();
+		drive.speed = speed;
+		drive.enabled = false;
+		p.velocity = player.transform.forward * speed;
 		Engine.Step ();
-		speed = Vector3.Dot (p.velocity, player.transform.forward);
+		drive.enabled = true;
 		Vector3 common = player.transform.forward * (p.mass * speed / (p.mass + o.mass));
 		p.velocity = common;
 		o.velocity = common;

@@ -116,7 +116,7 @@ public class AspNet : MonoSingleton<AspNet>
 
 
     /// <summary>
-    /// The result lands in LSK_CheckUserCB. Any outcome that leaves the user invalid resets local
+    /// The result lands in LSK_CheckUserCB. A finished reply that leaves the user invalid resets local
     /// data and registers a new account.
     /// </summary>
     public void LSK_CheckUser(int id)
@@ -188,10 +188,9 @@ public class AspNet : MonoSingleton<AspNet>
                 break;
         }
 
-        // m_UserIsValid only changes when the request finished, so an error or timeout leaves it
-        // at its earlier value. While it is still false, even a network failure lands here and
-        // discards the saved account.
-        if(!m_UserIsValid)
+        // Only a reply that came back and leaves the user invalid resets the account; an error
+        // or timeout leaves the saved data alone.
+        if(request.State == HTTPRequestStates.Finished && !m_UserIsValid)
         {
             // DeleteAll wipes every PlayerPrefs key, not just the account keys. loadData then
             // reloads from the emptied store before a new account is registered.

@@ -18,7 +18,7 @@ public class FailLayer : GamePopUpLayer {
 	public GameObject m_NewRecord;
 
 	//记录成绩
-	private bool m_bNew;
+	public bool m_bNew;
 	
 	//来源
 	private uint m_AlldestoryEnemy;
@@ -44,9 +44,9 @@ public class FailLayer : GamePopUpLayer {
 		
 		UMengMobclick.instance.GameAnalytics_Bonus((int)destroyedCarNumber*30,0);
 
-		// setScore returns whether this score is a new record; that result controls the record
-		// badge animation.
-		m_bNew = MonoSingleton<AspNetSave>.instance.setScore((int)allScore, GameConfig.nLevel);
+		// setScore returns whether this score is a new record; the save at the car's death
+		// (GameUIManager.OnPostValueToServer) counts too. That result controls the record badge animation.
+		m_bNew |= MonoSingleton<AspNetSave>.instance.setScore((int)allScore, GameConfig.nLevel);
 
 		//解锁关卡
 		if (GameConfig.nLevel < 0 && GameSave.instance.GetLevelState(GameConfig.nLevel+1) == GameSave.LevelState.Lock) {

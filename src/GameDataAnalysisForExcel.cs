@@ -102,7 +102,7 @@ public class GameDataAnalysisForExcel {
 				if (i==0) {
 					continue;
 				}
-				string value=excelReader.IsDBNull(i)?string.Empty:excelReader.GetString(i); 
+				string value=excelReader.IsDBNull(i)?string.Empty:Convert.ToString(excelReader.GetValue(i), System.Globalization.CultureInfo.InvariantCulture); 
 				Debug.Log("excelReader.FieldCount = "+ excelReader.FieldCount);
 
 				switch (i) {
@@ -148,7 +148,7 @@ public class GameDataAnalysisForExcel {
 				if (i==0) {
 					continue;
 				}
-				string value=excelReader.IsDBNull(i)?string.Empty:excelReader.GetString(i); 
+				string value=excelReader.IsDBNull(i)?string.Empty:Convert.ToString(excelReader.GetValue(i), System.Globalization.CultureInfo.InvariantCulture); 
 				Debug.Log("excelReader.FieldCount = "+ excelReader.FieldCount);
 
 				switch (i) {
@@ -212,7 +212,7 @@ public class GameDataAnalysisForExcel {
 			
 			for (int i = 0; i < excelReader.FieldCount; i++) {
 
-				string value=excelReader.IsDBNull(i)?string.Empty:excelReader.GetString(i); 
+				string value=excelReader.IsDBNull(i)?string.Empty:Convert.ToString(excelReader.GetValue(i), System.Globalization.CultureInfo.InvariantCulture); 
 				Debug.Log("excelReader.FieldCount = "+ excelReader.FieldCount);
 
 				switch (i) {
@@ -261,7 +261,7 @@ public class GameDataAnalysisForExcel {
 					continue;
 				}
 
-				string value=excelReader.IsDBNull(i)?string.Empty:excelReader.GetString(i); 
+				string value=excelReader.IsDBNull(i)?string.Empty:Convert.ToString(excelReader.GetValue(i), System.Globalization.CultureInfo.InvariantCulture); 
 				Debug.Log("excelReader.FieldCount = "+ excelReader.FieldCount);
 
 				switch (i) {
@@ -318,7 +318,7 @@ public class GameDataAnalysisForExcel {
 					continue;
 				}
 
-				string value=excelReader.IsDBNull(i)?string.Empty:excelReader.GetString(i); 
+				string value=excelReader.IsDBNull(i)?string.Empty:Convert.ToString(excelReader.GetValue(i), System.Globalization.CultureInfo.InvariantCulture); 
 				Debug.Log("excelReader.FieldCount = "+ excelReader.FieldCount);
 				switch (i) {
 				case 1:
@@ -364,7 +364,7 @@ public class GameDataAnalysisForExcel {
 				if (i==0) {
 					continue;
 				}
-				string value=excelReader.IsDBNull(i)?string.Empty:excelReader.GetString(i); 
+				string value=excelReader.IsDBNull(i)?string.Empty:Convert.ToString(excelReader.GetValue(i), System.Globalization.CultureInfo.InvariantCulture); 
 				Debug.Log("excelReader.FieldCount = "+ excelReader.FieldCount);
 				switch (i) {
 				case 1:

@@ -204,7 +204,7 @@ public class GameUIManager : MonoBehaviour
 	public void OnPostValueToServer ()
 	{
 		//每关分值
-		MonoSingleton<AspNetSave>.instance.setScore ((int)m_GameLayer.getScore (),
+		m_FailLayer.m_bNew |= MonoSingleton<AspNetSave>.instance.setScore ((int)m_GameLayer.getScore (),
 			GameConfig.nLevel);
 
 		//PopUp RankBanner

@@ -54,6 +54,7 @@ public class PopUpRankMyInfo : MonoBehaviour {
 		//1排除字符 | #
 		//2排除英文不足3字符
 		//【1】字数不足3位
+		m_LabelWarn.enabled = true;
 		int m_Length = System.Text.Encoding.Default.GetByteCount (m_Input.label.text);
 		if (m_Length < 3) {
 			m_LabelWarn.text = LanguageLeaderboard.instance.RankInfo_NameShort;

@@ -49,10 +49,10 @@ public class PropButton : MonoBehaviour {
 
         TweenScale tweenScale = TweenScale.Begin(m_InUseObj, 0.2f, Vector3.one);
 
-        // Types 0 to 2 make the layer refresh all of its buttons.
+        // Types 0 to 2 make the layer refresh all of its buttons (PropLayer, or GamePropLayer in a race).
         if ((int)m_PropType <= 2)
         {
-            m_PropLayer.updateAllButtons();
+            transform.parent.parent.parent.SendMessage("updateAllButtons");
         }
 
         UMengMobclick.instance.GameAnalytics_Buy("购买道具_" + m_PropType, 1, GameData.instance.getPropPrice(m_PropType));

@@ -124,14 +124,17 @@ public class OtherTests
 		string[] rewritten = { "CarPrice", "PropPrice" };
 		byte[][] shipped = Array.ConvertAll (rewritten, n => File.ReadAllBytes (Path.Combine (tables, n + ".txt")));
 		try {
-			// Row 0 names the fields and column 0 the rows; the reader takes every cell as text.
+			// Row 0 names the fields and column 0 the rows; even car rows are number cells, the rest text.
 			HSSFWorkbook book = new HSSFWorkbook ();
 			ISheet cars = book.CreateSheet ("CarPrice");
 			cars.CreateRow (0).CreateCell (1).SetCellValue ("price");
 			for (int i = 1; i <= 4; i++) {
 				IRow row = cars.CreateRow (i);
 				row.CreateCell (0).SetCellValue ("car" + i);
-				for (int c = 1; c <= 5; c++) row.CreateCell (c).SetCellValue ((i * 1000 + c).ToString ());
+				for (int c = 1; c <= 5; c++) {
+					if (i % 2 == 0) row.CreateCell (c).SetCellValue (i * 1000 + c);
+					else row.CreateCell (c).SetCellValue ((i * 1000 + c).ToString ());
+				}
 			}
 			ISheet props = book.CreateSheet ("PropPrice");
 			props.CreateRow (0).CreateCell (1).SetCellValue ("price");

@@ -137,11 +137,10 @@ public class RaceTests
 			game.Run ("wait 0.5");
 			object ai = AICar (game, 0);
 			float before = Blood (game, ai);
-			// During the banner the AI car stands still; the reply tells the speed the player's car hit it at.
-			string hit = game.Run ("hit 1 " + part + " 12");
-			float v = float.Parse (hit.Substring (hit.IndexOf (" at ") + 4).Split (' ') [0], System.Globalization.CultureInfo.InvariantCulture);
+			// During the banner the AI car stands still; the player's car hits it at 12 m/s on any frame.
+			Assert.Contains ("at 12 m/s", game.Run ("hit 1 " + part + " 12"));
 			// Equal masses end at half the speed: three eighths of m v v are lost, and AI cars take 1/800 of it.
-			float expected = 3f / 8f * 1200 * v * v * rate / 800;
+			float expected = 3f / 8f * 1200 * 12 * 12 * rate / 800;
 			Assert.InRange (before - Blood (game, ai), expected * 0.999f, expected * 1.001f);
 		}
 	}
@@ -218,10 +217,13 @@ public class RaceTests
 		}
 	}
 
-	[Fact]
-	public void ADestroyedCarOffersTheRepairThenTheFailPopupShowsTheResult ()
+	[Theory]
+	[InlineData (0, true)]
+	[InlineData (100000, false)]
+	public void ADestroyedCarOffersTheRepairThenTheFailPopupShowsTheResult (int best, bool newRecord)
 	{
 		using (Launch game = Race ("Level02")) {
+			game.Call (game.Get (game.Type ("AspNetSave"), "instance"), "setScore", best, game.Get (game.Type ("GameConfig"), "nLevel"));
 			// The kill's slow motion ends before the player's car is destroyed.
 			game.Run ("hit 1 Body 20", "wait 2.5");
 			uint score = (uint)game.Call (game.Get (game.Get (game.Type ("GameUIManager"), "instance"), "m_GameLayer"), "getScore");
@@ -235,7 +237,13 @@ public class RaceTests
 			Assert.Contains (UI + "m_FailLayer/m_LabelEnemy \"x1\"", fail);
 			Assert.Contains (UI + "m_FailLayer/m_LabelGoldIcon \"30\"", fail);
 			Assert.Contains ("UIRoot/PopUpRankBanner/m_gameObjectBanner/m_GameObjectPost/m_ButtonPost", fail);
+			// The badge tells a score above the best saved before the race, though the score was saved at the car's death.
+			Assert.Equal (newRecord, fail.Contains (UI + "m_FailLayer/m_NewRecord [NewRecord]"));
 			Assert.Contains (UI + "m_PropLayer/Props", game.Run ("tap m_ButtonRetry", "wait 0.5", "screen"));
+			// Power-ups 0 to 2 refresh the race's power-up screen, and the purchase is reported after that.
+			game.Call (Gold (game), "addGold", 100u);
+			game.Run ("tap m_PropButtons0");
+			Assert.Contains ((System.Collections.Generic.List<string>)game.Get (game.Type ("AndroidActivity"), "Calls"), c => c.StartsWith ("UM_GameAnalytics_Use(购买道具_Prop0"));
 			game.Run ("tap m_Close", "wait 0.5", "tap m_ButtonSpace", "wait 0.5");
 			Assert.Equal ("MainScene", game.Get (game.Type ("UnityEngine.Application"), "loadedLevelName"));
 			Assert.Equal ("Space", game.Get (game.Type ("MainUIManager"), "mState").ToString ());

@@ -33,13 +33,18 @@ public class RankTests
 	}
 
 	[Fact]
-	public void AnAccountTheServerDoesNotKnowWipesThePrefsAndRegistersAnew ()
+	public void AnUnreachableServerKeepsThePrefsAndAnAccountTheServerDoesNotKnowWipesThemAndRegistersAnew ()
 	{
 		string folder;
 		using (Launch game = new Launch ()) {
 			folder = game.DataFolder;
 			game.Run (ToRankWindow);
 			Assert.True ((bool)game.Get (Save (game), "enablePost"));
+		}
+		// A check that gets no reply leaves the saves alone.
+		using (Launch offline = new Launch (dataFolder: folder, server: "http://127.0.0.1:9/default.aspx")) {
+			offline.Run ("wait 3");
+			Assert.True ((bool)offline.Get (Save (offline), "enablePost"));
 		}
 		// A server that lost the account answers "no user" to the saved id.
 		File.Delete (Path.Combine (folder, "rankserver.txt"));
@@ -79,12 +84,12 @@ public class RankTests
 	[InlineData ("a|bc", "不能包含特殊字符!")]
 	[InlineData ("a#bc", "不能包含特殊字符!")]
 	[InlineData ("no user", "不能包含特殊字符!")]
-	public void RenameRejectsShortNamesSeparatorsAndTheReservedWord (string typed, string warning)
+	public void RenameAfterAGeneratedNameRejectsShortNamesSeparatorsAndTheReservedWord (string typed, string warning)
 	{
 		using (Launch game = new Launch ()) {
 			game.Run (ToRankWindow);
 			string name = (string)game.Get (Save (game), "userName");
-			Assert.Contains ("label " + Cover + "m_PopUpRankMyInfo/m_LabelWarn \"" + warning + "\"", game.Run ("tap m_ButtonMyInfo", "type m_Input " + typed, "tap m_ButtonOK", "wait 0.5", "screen"));
+			Assert.Contains ("/m_LabelWarn \"" + warning + "\"", game.Run ("tap m_ButtonMyInfo", "tap generateName", "wait 0.2", "type m_Input " + typed, "tap m_ButtonOK", "wait 0.5", "screen"));
 			Assert.Equal (name, game.Get (Save (game), "userName"));
 		}
 	}
