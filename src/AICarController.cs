@@ -419,7 +419,7 @@ public class AICarController : DriveCar
         float angleLimit = 60;
         if (Mathf.Abs(angle)< angleLimit)
         {
-            if (GetDistance()>10)
+            if (corners.Length > 1 && GetDistance()>10)
             {
                 isLockTarget = true;
             }

@@ -24,7 +24,7 @@ public class AICarCreateGroup : MonoBehaviour
 
     /// <summary>
     /// Picks length distinct spawn points at random among those with nothing inside. With fewer
-    /// free points than length, Random.Range gets an empty list and the indexing throws.
+    /// free points than length, the rest are picked among all points.
     /// </summary>
     public Transform[] GetCreatePositionList(int length)
     {
@@ -49,6 +49,8 @@ public class AICarCreateGroup : MonoBehaviour
 
             for (int i = 0; i < length; i++)
             {
+                if (tempArrayList.Count == 0)
+                    tempArrayList.AddRange(m_AICarCreatePositionList);
                 int randomValue = UnityEngine.Random.Range(0, tempArrayList.Count);
                 AICarCreatePosition tempPostion = tempArrayList[randomValue] as AICarCreatePosition;
                 _arrayList[i] = tempPostion.transform;

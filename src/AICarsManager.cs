@@ -110,8 +110,8 @@ public class AICarsManager {
 
         for (int i = 0; i < _arrayList.Length; i++)
         {
-            // The exclusive upper bound of Count - 1 means the last entry is never picked.
-            int index = UnityEngine.Random.Range(0, carArray.Count - 1);
+            // The upper bound is exclusive, so every entry left can be picked.
+            int index = UnityEngine.Random.Range(0, carArray.Count);
             LoadObject car = (LoadObject)carArray[index];
             carArray.RemoveAt(index); 
 

@@ -29,6 +29,7 @@ public class AnimationCarController : MonoBehaviour {
         }
         else
         {
+            target.throttleInput = 0;
             target.brakeInput = 1;
         }
     }

@@ -203,8 +203,7 @@ public class AspNet : MonoSingleton<AspNet>
     int m_GenerateIndex;
     public void LSK_GenerateName(int id, int generateIndex)
     {
-        // One field holds the index for every pending request. If a second call comes before the
-        // first reply, the first reply reports the newer index.
+        // Each reply reports the index of its own request, even when a newer one is pending.
         m_GenerateIndex = generateIndex;
         // When the user is invalid, the popup gets "error" at once and no request is sent.
         if(!m_UserIsValid)
@@ -215,7 +214,7 @@ public class AspNet : MonoSingleton<AspNet>
             }
             return;
         }
-        MonoSingleton<AspNetConnect>.instance.GenerateName(id.ToString(), LSK_GenerateNameCB);
+        MonoSingleton<AspNetConnect>.instance.GenerateName(id.ToString(), (request, response) => { m_GenerateIndex = generateIndex; LSK_GenerateNameCB(request, response); });
     }
     void LSK_GenerateNameCB(HTTPRequest request, HTTPResponse response)
     {

@@ -81,9 +81,9 @@ public class AspNetConnect : MonoSingleton<AspNetConnect>
 		string url = urlHeader;
 		url = url + "?Action=update";
 		url = url + "&ID=" + id;
-		url = url + "&Country=" + country;
-		url = url + "&Province=" + province;
-		url = url + "&City=" + city;
+		url = url + "&Country=" + (country == null ? country : Uri.EscapeDataString(country));
+		url = url + "&Province=" + (province == null ? province : Uri.EscapeDataString(province));
+		url = url + "&City=" + (city == null ? city : Uri.EscapeDataString(city));
 		url = url + "&Score=" + score;
 
 		Debug.Log(url);

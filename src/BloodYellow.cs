@@ -15,8 +15,11 @@ public class BloodYellow : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // Closes 1% of the gap each frame, so the bar trails the real health value. Its speed
-        // depends on frame rate.
-        sprite.width = (int)Mathf.Lerp(sprite.width, m_UISlider.value * maxValue, 0.01f);
+        // depends on frame rate. Rounded toward the target, so a step of less than a pixel
+        // still moves the bar.
+        float target = m_UISlider.value * maxValue;
+        float width = Mathf.Lerp(sprite.width, target, 0.01f);
+        sprite.width = sprite.width < (int)target ? Mathf.CeilToInt(width) : (int)width;
 
         // Hidden at 10 px or less so a thin sliver never shows.
         if (sprite.width <=10)

@@ -65,12 +65,12 @@ public class CameraAnimation {
 
     public bool DoAnimation()
     {
-        m_Camera.transform.LookAt(m_target);
         // With one point or none, the flight is finished at once.
         if (targetIndex >= PathPosition.Length)
         {
             return true;
         }
+        m_Camera.transform.LookAt(m_target);
         m_Camera.transform.position = Vector3.MoveTowards(m_Camera.transform.position, PathPosition[targetIndex].position, moveSpeed* Time.deltaTime);
         if (m_Camera.transform.position == PathPosition[targetIndex].position)
         {

@@ -16,14 +16,14 @@ public class CarStage : MonoBehaviour {
 
 	float changeTime = 0.5f;
 
-	bool onLight = false;
+	bool onLight = true;
 	
 	// Use this for initialization
 	void Start () {
 	 	for (int i = 0; i < Lights.Length; i++)
 	 	{
 	 		// The start pattern is even lights on and odd lights off, which matches onLight =
-	 		// false after the first swap.
+	 		// true, so the first swap turns them.
 	 		if (i % 2 == 0)
 	 		{
 	 			SetLight(Lights[i],true);
@@ -65,9 +65,9 @@ public class CarStage : MonoBehaviour {
     /// </summary>
     public void SetLight(Transform _light, bool _on)
     {
-        Material matOOO = _light.GetComponent<Renderer>().material;
-        Material mat0 = _light.GetChild(0).GetComponent<Renderer>().material;
-        Material mat1 = _light.GetChild(1).GetComponent<Renderer>().material;
+        Material matOOO = _light.GetComponent<Renderer>().sharedMaterial;
+        Material mat0 = _light.GetChild(0).GetComponent<Renderer>().sharedMaterial;
+        Material mat1 = _light.GetChild(1).GetComponent<Renderer>().sharedMaterial;
         if (_on)
         {
             _light.GetComponent<Renderer>().material = lightOn;

@@ -67,8 +67,8 @@ public class ChoiseCarCamera : MonoBehaviour {
                 break;
         }
         
-        // Yaw stays within ±180 and pitch within yMinLimit to yMaxLimit.
-        x = MathTools.ClampAngle(x, -180f, 180f);
+        // Yaw wraps within ±360, so it can turn full circles; pitch stays within yMinLimit to yMaxLimit.
+        x = MathTools.ClampAngle(x, -360f, 360f);
         y = MathTools.ClampAngle(y, yMinLimit, yMaxLimit);
 
         // Yaw is relative to the target, so the view turns with the car.

@@ -129,9 +129,10 @@ public class DoneLayer : GamePopUpLayer {
 
 		m_CrashEnemy = destroyedCarNumber;
 		m_CurEnemy = 0;
+		m_AddIcon = 0;
 		if (m_CrashEnemy > 0) {
 			// Runs every 0.3s after a 1s delay. When the count is zero, no counting starts and the
-			// coin label stays at "+" followed by the previous m_AddIcon.
+			// coin label stays at "+0".
 			InvokeRepeating("addCurEnemy",1f,0.3f);
 		}
 

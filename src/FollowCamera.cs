@@ -83,8 +83,8 @@ public class FollowCamera : MonoBehaviour {
 
     void LateUpdate()
     { 
-        // Does nothing until a target is set.
-        if (!(bool)CurrentTarget)
+        // Does nothing until a target is set, and leaves the camera to the shake while it lasts.
+        if (!(bool)CurrentTarget || shake_intensity > 0)
             return;
 
         // Detached once so all later positions are in world space.
@@ -144,7 +144,7 @@ public class FollowCamera : MonoBehaviour {
         else
         {
             distance = Mathf.Clamp(distance, distMinLimit, distMaxLimit);
-            dist = Mathf.Lerp(dist, distance, distDamping * Time.deltaTime);
+            dist = distance;
         }
 
         transform.rotation = Quaternion.Euler(currentRotationAngleX, currentRotationAngleY, 0);
@@ -302,7 +302,9 @@ public class FollowCamera : MonoBehaviour {
             return;
 
         CurrentTarget = target;
-        dis_for_SlowMotion = distance;
+        // A slow motion that is still running keeps the distance saved before it.
+        if (slowMotionTime <= 0)
+            dis_for_SlowMotion = distance;
         // Zooms in by 10 and sets the time scale to 0.2. The clamp in LateUpdate keeps the
         // distance at or above distMinLimit.
         distance -= 10;

@@ -121,8 +121,8 @@ public class GameDataAnalysisForExcel {
 	}
 
 	/// <summary>
-	/// Keeps data rows 1..8, writing columns 1..8 as "a|b|c|d|e|f|g|h". The loader reads only six
-	/// rows of eight cells, so rows 7 and 8 overflow that table.
+	/// Keeps data rows 1..6, writing columns 1..8 as "a|b|c|d|e|f|g|h", which matches the six rows
+	/// of eight cells that the loader reads.
 	/// </summary>
 	void analysisShopPrice(IExcelDataReader excelReader) {
 		string dataLine = string.Empty;
@@ -133,7 +133,7 @@ public class GameDataAnalysisForExcel {
 				continue;
 			}
 			
-			if (j>=9) {
+			if (j>=7) {
 				break;
 			}
 
@@ -390,12 +390,12 @@ public class GameDataAnalysisForExcel {
 	/// </summary>
 	void LoadXLS ()
 	{
-		FileStream stream = File.Open(UnityEngine.Application.dataPath + "/Data/GameData.xls", FileMode.Open, FileAccess.Read);
+		using FileStream stream = File.Open(UnityEngine.Application.dataPath + "/Data/GameData.xls", FileMode.Open, FileAccess.Read);
 
 		Debug.Log ("stream="+stream.Length);
 		// The .xls reader needs the legacy code pages, which .NET Core registers only on request.
 		System.Text.Encoding.RegisterProvider (System.Text.CodePagesEncodingProvider.Instance);
-		IExcelDataReader excelReader = ExcelReaderFactory.CreateBinaryReader(stream);
+		using IExcelDataReader excelReader = ExcelReaderFactory.CreateBinaryReader(stream);
 		// 第一行是DB字段
 		do
 		{

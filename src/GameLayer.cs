@@ -90,6 +90,7 @@ public class GameLayer : MonoBehaviour
 		// previous car's value.
 		m_CurBlood = blood;
 		m_TargetBlood = blood;
+		m_SpriteStrandGreen.width = m_SpriteStrandYellow.width = (int)FULL_STRAND;
 
 		//掉血速度
 		m_BloodSpeed = m_MaxBlood / 200;

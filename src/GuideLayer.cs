@@ -68,6 +68,9 @@ public class GuideLayer : GamePopUpLayer
 		gameObject.SetActive (true);
 
 		m_page = 0;
+		for (int index = 0; index < transPages.Length; index++) {
+			transPages [index].localPosition = new Vector3 (index * getDisplayPixel ().x, 0, 0);
+		}
 
 		initLayer ();
 		layerToCenterFinish ();

@@ -251,6 +251,7 @@ public class MainUIManager : MonoBehaviour
         // The top entry is removed at once. FinishFadeIn works from the cached fields, not from
         // the stack.
         m_ArrayList.RemoveAt(m_ArrayList.Count - 1);
+        m_BoxCollider.enabled = true;
 
         XQCameraFade.instance.FadeIn(new XQCameraFade.VoidDelegate(FinishFadeIn), new XQCameraFade.VoidDelegate(FinishFadeOut));
     }

@@ -102,7 +102,7 @@ public class NPCItem : MonoBehaviour
 		if (m_TargetBlood < m_CurBlood) {
 
 			m_CurBlood -= m_BloodSpeed;
-			if (m_CurBlood <= m_TargetBlood) {
+			if (m_CurBlood <= m_TargetBlood || m_CurBlood <= 0) {
 				m_CurBlood = m_TargetBlood;
 				// Assumes dropBlood already added a TweenAlpha to the frame.
 				TweenAlpha tfAlpha = m_SpriteKuang.GetComponent<TweenAlpha> ();

@@ -83,17 +83,18 @@ public class NPCLayer : MonoBehaviour
 				m_ArrayListFreezing.RemoveAt (i);
 				m_ArrayList.Add (item);
 
-				// Joining an empty list makes this row the top one, so its fade timer starts now.
-				if ((m_ArrayList.Count - 1) == 0) {
-					startActionColse (item);
-				}
-
 				// New rows take the slot below the last, 90 units down per row.
 				item.transform.localPosition = new Vector3 (0, OFFSET_Y * (m_ArrayList.Count - 1), 0);
 
 				item.dropBlood (item.index, offset);
 				startAction (item);
 				item.GetComponent<UIWidget> ().alpha = 1;
+
+				// Joining an empty list makes this row the top one, so its fade timer starts now,
+				// after the appear animation has seen the row hidden.
+				if ((m_ArrayList.Count - 1) == 0) {
+					startActionColse (item);
+				}
 				return;
 			}
 		}

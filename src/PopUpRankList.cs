@@ -78,8 +78,10 @@ public class PopUpRankList : MonoBehaviour {
 		}
 	}
 
-	public void OnWarnGPS()
+	public void OnWarnGPS(RankType type)
 	{
+		// The warning's tab becomes the current one, so a late list for another tab is dropped.
+		m_RankType = type;
 		m_RankListParent.gameObject.SetActive (false);
 		for(int i=0;i<m_RankItms.Length;i++)
 		{

@@ -50,7 +50,7 @@ public class PopUpRankListTabs : MonoBehaviour {
 					// requesting data. The tab is still marked selected.
 					if(string.IsNullOrEmpty(Location.instance.GetCountry())||Location.instance.GetCountry().Equals("NULL"))
 					{
-						m_PopUpRankList.OnWarnGPS();
+						m_PopUpRankList.OnWarnGPS((PopUpRankList.RankType)i);
 						OnTab((PopUpRankList.RankType)i);
 					}
 					else
@@ -61,7 +61,7 @@ public class PopUpRankListTabs : MonoBehaviour {
 				case (int)PopUpRankList.RankType.Province:
 					if(string.IsNullOrEmpty(Location.instance.GetProvince())||Location.instance.GetProvince().Equals("NULL"))
 					{
-						m_PopUpRankList.OnWarnGPS();
+						m_PopUpRankList.OnWarnGPS((PopUpRankList.RankType)i);
 						OnTab((PopUpRankList.RankType)i);
 					}
 					else
@@ -72,7 +72,7 @@ public class PopUpRankListTabs : MonoBehaviour {
 				case (int)PopUpRankList.RankType.City:
 					if(string.IsNullOrEmpty(Location.instance.GetCity())||Location.instance.GetCity().Equals("NULL"))
 					{
-						m_PopUpRankList.OnWarnGPS();
+						m_PopUpRankList.OnWarnGPS((PopUpRankList.RankType)i);
 						OnTab((PopUpRankList.RankType)i);
 					}
 					else

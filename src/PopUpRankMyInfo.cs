@@ -122,9 +122,9 @@ public class PopUpRankMyInfo : MonoBehaviour {
 
 	public void callback_GenerateName(string result, int generateIndex)
 	{
-		// A stale answer to an older request is handled as an error.
+		// A stale answer to an older request is dropped; the newest one is still on its way.
 		if (generateIndex != m_GenerateIndex){
-			result = "error";
+			return;
 		}
 		// OK is turned back on for every outcome.
 		m_ButtonOK.isEnabled = true;

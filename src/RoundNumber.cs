@@ -31,11 +31,10 @@ public class RoundNumber : MonoBehaviour
             }
             else 
             {
-                // Two-digit values turn on the hundreds slot and hide units while drawing the tens
-                // and units digits into the decade and units slots.
-                m_Units.gameObject.SetActive(false);
+                // Two-digit values show the tens and units slots and hide the hundreds.
+                m_Units.gameObject.SetActive(true);
                 m_Decade.gameObject.SetActive(true);
-                m_Hundreds.gameObject.SetActive(true);
+                m_Hundreds.gameObject.SetActive(false);
                 m_Decade.spriteName = D+"";
                 m_Units.spriteName = "" + U;
             }

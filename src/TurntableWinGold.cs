@@ -48,7 +48,8 @@ public class TurntableWinGold : MonoBehaviour {
     {
         m_GoldCur = GoldManager.instance.totleGold;
         m_LabelLineGold.text = GameTools.numberToString(m_GoldCur);
-        m_GoldTarget = m_GoldCur;
+        // The remainder of the share below is counted at once.
+        m_GoldTarget = m_GoldCur + (uint)(gold % m_SpriteGolds.Length);
         // Integer share per flying coin. 1000 over 8 sprites gives 125 each, and 1001 also gives
         // 125. An empty m_SpriteGolds throws DivideByZeroException.
         m_GoldOneGold = (uint)(gold/m_SpriteGolds.Length);

@@ -55,13 +55,18 @@ public class CarTests
 			IEnumerable<object> cars = ((Array)game.Get (showroom, "m_carGroup")).Cast<object> ();
 			Assert.Equal (new[] { false, true, false, false }, cars.Select (c => (bool)game.Get (game.Get (c, "gameObject"), "activeSelf")));
 
+			// The orbit camera spins by itself at 30 degrees a second, on past a half turn.
+			object orbit = game.Get (game.Type ("ChoiseCarCamera"), "Instance");
+			float spin = (float)game.Get (orbit, "x");
+			game.Run ("wait 4");
+			Assert.InRange (spin - (float)game.Get (orbit, "x"), 119f, 121f);
+
 			// The table turns by itself (30 degrees a second), a swipe to the right turns it back, and it coasts to a stop.
 			object table = game.Get (showroom, "RotationTable");
 			float before = Yaw (game, table);
 			game.Run ("wait 0.5");
 			float alone = Yaw (game, table);
 			Assert.InRange (Turn (before, alone), 10f, 20f);
-			object orbit = game.Get (game.Type ("ChoiseCarCamera"), "Instance");
 			float x = (float)game.Get (orbit, "x");
 			game.Run ("swipe 300 320 600 320");
 			float swiped = Yaw (game, table);

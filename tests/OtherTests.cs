@@ -121,7 +121,7 @@ public class OtherTests
 	{
 		string data = Path.Combine (AppContext.BaseDirectory, "Data");
 		string tables = Path.Combine (AppContext.BaseDirectory, "Resources", "GameData");
-		string[] rewritten = { "CarPrice", "PropPrice" };
+		string[] rewritten = { "CarPrice", "PropPrice", "Shop(Android)" };
 		byte[][] shipped = Array.ConvertAll (rewritten, n => File.ReadAllBytes (Path.Combine (tables, n + ".txt")));
 		try {
 			// Row 0 names the fields and column 0 the rows; even car rows are number cells, the rest text.
@@ -143,6 +143,13 @@ public class OtherTests
 				row.CreateCell (0).SetCellValue ("prop" + i);
 				row.CreateCell (1).SetCellValue ((i * 11).ToString ());
 			}
+			// Eight rows, of which the six gold packs are kept.
+			ISheet shop = book.CreateSheet ("Shop(Android)");
+			shop.CreateRow (0).CreateCell (1).SetCellValue ("price");
+			for (int i = 1; i <= 8; i++) {
+				IRow row = shop.CreateRow (i);
+				for (int c = 0; c <= 8; c++) row.CreateCell (c).SetCellValue ((i * 100 + c).ToString ());
+			}
 			Directory.CreateDirectory (data);
 			using (FileStream f = File.Create (Path.Combine (data, "GameData.xls"))) book.Write (f);
 
@@ -152,8 +159,10 @@ public class OtherTests
 				Assert.Equal (2001, game.Get (car, "nPrice"));
 				Assert.Equal (2005, game.Get (car, "nSpeed"));
 				Assert.Equal (44, game.Call (tableData, "getPropPrice", Enum.ToObject (game.Type ("PropType"), 3)));
+				Assert.Equal (604, game.Get (game.Call (tableData, "getGoldPrice", 5), "nGold"));
 				// Sheets it does not hold stay as shipped.
-				Assert.Equal (4000, game.Get (game.Call (tableData, "getGoldPrice", 0), "nGold"));
+				object repairType = Enum.ToObject (game.Type ("RepairType"), 2);
+				Assert.Equal (100, game.Get (game.Call (tableData, "getRepairData", repairType), "nPercent"));
 				Assert.Equal ("1001|1002|1003|1004|1005#2001|2002|2003|2004|2005#3001|3002|3003|3004|3005#4001|4002|4003|4004|4005", File.ReadAllText (Path.Combine (tables, "CarPrice.txt")).Trim ());
 			}
 		} finally {

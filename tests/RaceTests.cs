@@ -162,6 +162,22 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void ASecondKillLateInTheSlowMotionRestoresTheCameraAndRoundTenShowsBothDigits ()
+	{
+		using (Launch game = Race ("Level02")) {
+			// The second kill comes with less than 0.08 s of the first one's slow motion left.
+			game.Run ("hit 1 Body 20", "wait 1.7", "hit 2 Body 20", "wait 2.5");
+			Assert.Equal (1f, game.Get (game.Type ("UnityEngine.Time"), "timeScale"));
+			Assert.Equal (15f, game.Get (game.Get (MainGame (game), "followCamera"), "distance"));
+			game.Set (MainGame (game), "currentRoundIndex", 8);
+			string banner = game.Run ("wait 3", "tap m_ButtonNext", "wait 0.5", "screen");
+			Assert.Contains (UI + "m_RoundLayer/m_RoundNumber/m_Decade [1]", banner);
+			Assert.Contains (UI + "m_RoundLayer/m_RoundNumber/m_Units [0]", banner);
+			Assert.DoesNotContain ("m_RoundNumber/m_Hundreds", banner);
+		}
+	}
+
+	[Fact]
 	public void AnAIRamHurtsThePlayer ()
 	{
 		using (Launch game = Race ("Level02")) {
@@ -171,6 +187,9 @@ public class RaceTests
 			float blood = Blood (game, Player (game));
 			Assert.True (blood < 300, "blood " + blood);
 			Assert.Contains ("m_LabelStrand \"" + (int)blood + "/300\"", hit);
+			// The crash shakes the chase camera about where it stood.
+			object camera = game.Get (MainGame (game), "followCamera");
+			Assert.True ((float)game.Call (game.Type ("UnityEngine.Vector3"), "Distance", game.Get (game.Get (camera, "transform"), "position"), game.Get (camera, "originPosition")) <= 0.5f);
 		}
 	}
 

@@ -253,6 +253,7 @@ namespace UnityEngine
 		public static float Floor (float f) { return (float)Math.Floor (f); }
 		public static float Round (float f) { return (float)Math.Round (f); }
 		public static int RoundToInt (float f) { return (int)Math.Round (f); }
+		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
 		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp (int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01 (float v) { return Clamp (v, 0f, 1f); }
