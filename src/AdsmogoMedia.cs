@@ -86,7 +86,7 @@ public class AdsmogoMedia : MonoBehaviour
         {
             // Revives only in a scene whose name contains "Level" and with a GameUIManager
             // present. Otherwise a fully watched ad does nothing.
-            if (Application.loadedLevelName.Contains("Level") && GameUIManager.instance != null)
+            if (Application.loadedLevelName.Contains(SceneName.nGame) && GameUIManager.instance != null)
             {
                 UMengMobclick.instance.onEvent("Media", "0-Media");
                 GameUIManager.instance.callback_relive();

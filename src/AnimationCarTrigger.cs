@@ -20,7 +20,7 @@ public class AnimationCarTrigger : MonoBehaviour {
         Debug.Log("other.name = "+ other.name);
         if (other.transform.root.name == "Car 1" || other.transform.root.name == "Car 2")
         {
-            Application.LoadLevel("MainScene");
+            Application.LoadLevel(SceneName.nMain);
         }
     }
 }

@@ -292,15 +292,15 @@ public class AspNet : MonoSingleton<AspNet>
                     // The reply has '#'-separated sections. The first names the type and the last
                     // is the player's row of six '|' fields, with the rank in the sixth. For
                     // example "global#...#a|b|c|d|e|12" stores global rank 12.
-                    string[] rank = strResult.Split('#');
+                    string[] sections = strResult.Split('#');
                     // At least three sections and the type "global" are required. Other types only
                     // reach the popup.
-                    if(rank.Length >= 3)
+                    if(sections.Length >= 3)
                     {
-                        string type = rank[0];
+                        string type = sections[0];
                         if(type.Equals("global"))
                         {
-                            string[] userInfo = rank[rank.Length - 1].Split('|');
+                            string[] userInfo = sections[sections.Length - 1].Split('|');
                             if (userInfo.Length == 6)
                             {
                                 MonoSingleton<AspNetSave>.instance.setRankOfGame(System.Convert.ToInt32(userInfo[5]));
@@ -436,13 +436,13 @@ public class AspNet : MonoSingleton<AspNet>
         }
         Debug.Log("AspNetSave.instance.setRankOfLevel(rank,level)");
         // Only level 0 is requested, and only when its saved score is above zero.
-        for (int leveltype = 0; leveltype < 1; leveltype++)
+        for (int level = 0; level < GameConfig.LEVEL_ThisVersion; level++)
         {
-            if(MonoSingleton<AspNetSave>.instance.getScoreOfLevel(leveltype) <= 0)
+            if(MonoSingleton<AspNetSave>.instance.getScoreOfLevel(level) <= 0)
             {
                 continue;
             }
-            LSK_RankOfLevel(MonoSingleton<AspNetSave>.instance.userID, leveltype);
+            LSK_RankOfLevel(MonoSingleton<AspNetSave>.instance.userID, level);
         }
     }
     public void LSK_RankOfLevel(int id, int level)
@@ -452,8 +452,7 @@ public class AspNet : MonoSingleton<AspNet>
             return;
         }
         // The level is sent as its decimal string, for example 2 becomes "2".
-        int temp = level;
-        MonoSingleton<AspNetConnect>.instance.RankOfLevel(id.ToString(), temp.ToString(), LSK_RankOfLevelCB);
+        MonoSingleton<AspNetConnect>.instance.RankOfLevel(id.ToString(), level.ToString(), LSK_RankOfLevelCB);
     }
     void LSK_RankOfLevelCB(HTTPRequest request, HTTPResponse response)
     {
@@ -472,19 +471,19 @@ public class AspNet : MonoSingleton<AspNet>
                 else
                 {
                     Debug.Log("get rank success");
-                    string[] level;
-                    level = strResult.Split('|');
-                    if (level.Length == 2)
+                    string[] fields;
+                    fields = strResult.Split('|');
+                    if (fields.Length == 2)
                     {
-                        int levelTemp = System.Convert.ToInt32(level[0]);
+                        int level = System.Convert.ToInt32(fields[0]);
                         // Levels 3 and above are dropped. For example "2|15" stores rank 15 for
                         // level 2, while "5|15" stores nothing.
-                        if(levelTemp<3)
+                        if(level<GameConfig.LEVELMAX)
                         {
-                            levelTemp = levelTemp % 3;
-                            int rank = System.Convert.ToInt32(level[1]);
+                            level = level % GameConfig.LEVELMAX;
+                            int rank = System.Convert.ToInt32(fields[1]);
                             Debug.Log("AspNetSave.instance.setRankOfLevel(rank,level)");
-                            MonoSingleton<AspNetSave>.instance.setRankOfLevel(rank, levelTemp);
+                            MonoSingleton<AspNetSave>.instance.setRankOfLevel(rank, level);
                         }
                     }
                 }
@@ -522,8 +521,7 @@ public class AspNet : MonoSingleton<AspNet>
             return;
         }
         Debug.LogError("LSK_UpdateScoreOfLevel_LevelUp = " + score);
-        int temp = level;
-        MonoSingleton<AspNetConnect>.instance.UpdateScoreOfLevel(id.ToString(), temp.ToString(), score.ToString(), LSK_UpdateScoreOfLevelCB);
+        MonoSingleton<AspNetConnect>.instance.UpdateScoreOfLevel(id.ToString(), level.ToString(), score.ToString(), LSK_UpdateScoreOfLevelCB);
     }
 	
     void LSK_UpdateScoreOfLevelCB(HTTPRequest request, HTTPResponse response)
@@ -577,8 +575,7 @@ public class AspNet : MonoSingleton<AspNet>
         {
             return;
         }
-        int temp = level;
-        MonoSingleton<AspNetConnect>.instance.RankOfLevel(id.ToString(), temp.ToString(), LSK_RankOfLevel_LevelUpCB);
+        MonoSingleton<AspNetConnect>.instance.RankOfLevel(id.ToString(), level.ToString(), LSK_RankOfLevel_LevelUpCB);
     }
     void LSK_RankOfLevel_LevelUpCB(HTTPRequest request, HTTPResponse response)
     {
@@ -595,18 +592,18 @@ public class AspNet : MonoSingleton<AspNet>
                 else
                 {
                     Debug.Log("get rank success");
-                    string[] level;
-                    level = strResult.Split('|');
-                    if (level.Length == 2)
+                    string[] fields;
+                    fields = strResult.Split('|');
+                    if (fields.Length == 2)
                     {
                         // Same parsing as LSK_RankOfLevelCB. Levels 3 and above are dropped.
-                        int levelTemp = System.Convert.ToInt32(level[0]);
-                        if (levelTemp < 3)
+                        int level = System.Convert.ToInt32(fields[0]);
+                        if (level < GameConfig.LEVELMAX)
                         {
-                            levelTemp = levelTemp % 3;
-                            int rank = System.Convert.ToInt32(level[1]);
+                            level = level % GameConfig.LEVELMAX;
+                            int rank = System.Convert.ToInt32(fields[1]);
                             Debug.Log("AspNetSave.instance.setRankOfLevel(rank,level)");
-                            MonoSingleton<AspNetSave>.instance.setRankOfLevel(rank, levelTemp);
+                            MonoSingleton<AspNetSave>.instance.setRankOfLevel(rank, level);
                         }
                     }
                 }
@@ -646,8 +643,7 @@ public class AspNet : MonoSingleton<AspNet>
         Debug.LogError("LSK_UpdateScoreOfLevel_LevelUp = " + score);
         // The level is sent as its decimal string, and the reply is handled by the chained
         // callback below.
-        int temp = level;
-        MonoSingleton<AspNetConnect>.instance.UpdateScoreOfLevel(id.ToString(), temp.ToString(), score.ToString(), LSK_UpdateScoreOfLevel_LevelUpCB);
+        MonoSingleton<AspNetConnect>.instance.UpdateScoreOfLevel(id.ToString(), level.ToString(), score.ToString(), LSK_UpdateScoreOfLevel_LevelUpCB);
     }
 
     void LSK_UpdateScoreOfLevel_LevelUpCB(HTTPRequest request, HTTPResponse response)
@@ -766,10 +762,10 @@ public class AspNet : MonoSingleton<AspNet>
                 // type.
                 if (strResult.Contains("|") && strResult.Contains("#"))
                 {
-                    string[] rank = strResult.Split('#');
-                    if (rank.Length >= 2)
+                    string[] sections = strResult.Split('#');
+                    if (sections.Length >= 2)
                     {
-                        string[] userInfo = rank[rank.Length - 1].Split('|');
+                        string[] userInfo = sections[sections.Length - 1].Split('|');
                         if (userInfo.Length == 6)
                         {
                             int userrank = System.Convert.ToInt32(userInfo[5]);

@@ -9,8 +9,8 @@ public class AspNetSave : MonoSingleton<AspNetSave>
     void Awake()
     {
 		m_AspNetSaveData = new AspNetSaveData();
-		m_AspNetSaveData.nScoreOfLevels = new int[3];
-		m_RankOfLevels = new int[3];
+		m_AspNetSaveData.nScoreOfLevels = new int[GameConfig.LEVELMAX];
+		m_RankOfLevels = new int[GameConfig.LEVELMAX];
 
 		loadData();
     }
@@ -19,7 +19,7 @@ public class AspNetSave : MonoSingleton<AspNetSave>
 	{
 		m_AspNetSaveData.nUserID = PlayerPrefs.GetInt(AspNetSaveKey.nKeyUserID, 0);
 		m_AspNetSaveData.nUserName = PlayerPrefs.GetString(AspNetSaveKey.nKeyUserName, string.Empty);
-		for(int nLevel = 0; nLevel < 3; nLevel ++)
+		for(int nLevel = 0; nLevel < GameConfig.LEVELMAX; nLevel ++)
 		{
 			m_RankOfLevels[nLevel] = int.MaxValue;
 			m_AspNetSaveData.nScoreOfLevels[nLevel] = PlayerPrefs.GetInt(keyOfLevel(AspNetSaveKey.nKeyScoreLevel, nLevel), 0);
@@ -101,7 +101,7 @@ public class AspNetSave : MonoSingleton<AspNetSave>
 	{
 		int score = 0;
 		
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < GameConfig.LEVELMAX; i++)
 		{
 			score = score + m_AspNetSaveData.nScoreOfLevels[i];
 		}

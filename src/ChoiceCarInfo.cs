@@ -61,7 +61,7 @@ public class ChoiceCarInfo : MonoBehaviour {
     /// </summary>
     public void setChoiceCarIndex(int index)
     {
-        if (index >= 4)
+        if (index >= GameConfig.CARMAX)
             return;
         m_CurIndex = index;
 

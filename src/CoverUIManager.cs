@@ -9,6 +9,6 @@ public class CoverUIManager : MonoBehaviour {
 	}
 
 	public void showLayer() {
-		Application.LoadLevel("MainScene");
+		Application.LoadLevel(SceneName.nMain);
 	}
 }

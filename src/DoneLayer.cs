@@ -70,7 +70,7 @@ public class DoneLayer : GamePopUpLayer {
 
 	void OnQuit(GameObject obj) {
 		MainUIManager.mState = MainUIManager.MainUIState.ChoiceCar;
-		GameTools.LoadLevel ("MainScene");
+		GameTools.LoadLevel (SceneName.nMain);
 	}
 
 	void OnNext(GameObject obj) {

@@ -62,12 +62,12 @@ public class FailLayer : GamePopUpLayer {
 
 	void OnSpace(GameObject obj) {
 		MainUIManager.mState = MainUIManager.MainUIState.Space;
-		GameTools.LoadLevel ("MainScene");
+		GameTools.LoadLevel (SceneName.nMain);
 	}
 
 	void OnQuit(GameObject obj) {
 		MainUIManager.mState = MainUIManager.MainUIState.ChoiceCar;
-		GameTools.LoadLevel ("MainScene");
+		GameTools.LoadLevel (SceneName.nMain);
 	}
 
 	void OnLeaderboard(GameObject obj) {

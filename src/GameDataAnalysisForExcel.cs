@@ -36,7 +36,7 @@ public class GameDataAnalysisForExcel {
 		// GameConfig.nLanguage); the second is the shop row (0..5).
 		m_GoldPrice = new GameData.GoldStuct[4, 6];
 		m_CarDatas = new GameData.CarData[4];
-		m_SpaceDatas = new GameData.SpaceData[2 + 1];
+		m_SpaceDatas = new GameData.SpaceData[GameConfig.LEVELMAX];
 		m_RepairDatas = new GameData.RepairData[4];
 		m_TurntableDatas = new GameData.TurntableData[8];
 

@@ -71,7 +71,7 @@ public class GameSave
 	public GameSave ()
 	{
         m_gameData = new GameData();
-        m_gameData.nLevelState = new LevelState[3];
+        m_gameData.nLevelState = new LevelState[GameConfig.LEVELMAX];
         m_gameData.nCarUnLock = new bool[4];
         m_gameData.nKeyBuyBounds = new bool[6];
 
@@ -89,13 +89,13 @@ public class GameSave
     /// </summary>
     void callBack_PossibleForeignSavesDetected()
     {
-        for (int i = 0; i < 3; i++ )
+        for (int i = 0; i < GameConfig.LEVELMAX; i++ )
         {
             m_gameData.nLevelState[i] = LevelState.Lock;
-            ObscuredPrefs.SetInt(GameDataKey.nOOKeyLevelState + levelString(i), 0);
+            ObscuredPrefs.SetInt(GameDataKey.nOOKeyLevelState + levelString(i), (int)LevelState.Lock);
         }
         m_gameData.nLevelState[0] = LevelState.UnLock;
-        ObscuredPrefs.SetInt(GameDataKey.nOOKeyLevelState + levelString(0), 1);
+        ObscuredPrefs.SetInt(GameDataKey.nOOKeyLevelState + levelString(0), (int)LevelState.UnLock);
 
         m_gameData.nChance = 0;
         ObscuredPrefs.SetInt(GameDataKey.nOOKeyChance, m_gameData.nChance);
@@ -138,7 +138,7 @@ public class GameSave
 
     public LevelState GetLevelState(int level)
     {
-        if (level<0||level >= 3)
+        if (level<0||level >= GameConfig.LEVELMAX)
         {
             return LevelState.Lock;
         }
@@ -152,7 +152,7 @@ public class GameSave
         m_gameData.nShowControl = PlayerPrefs.GetInt(GameDataKey.nKeyControlShowed, 1) == 1;
         m_gameData.nGuide = PlayerPrefs.GetInt(GameDataKey.nKeyGuide,1) ==1;
 
-        for (int i = 0; i < 3;i++ )
+        for (int i = 0; i < GameConfig.LEVELMAX;i++ )
         {
             m_gameData.nLevelState[i] = (LevelState)ObscuredPrefs.GetInt(GameDataKey.nOOKeyLevelState + levelString(i), (int)LevelState.Lock);
         }
@@ -160,7 +160,7 @@ public class GameSave
         if (m_gameData.nLevelState[0] == LevelState.Lock)
         {
             m_gameData.nLevelState[0] = LevelState.UnLock;
-            ObscuredPrefs.SetInt(GameDataKey.nOOKeyLevelState + levelString(0), 1);
+            ObscuredPrefs.SetInt(GameDataKey.nOOKeyLevelState + levelString(0), (int)LevelState.UnLock);
         }
 
         m_gameData.nChance = ObscuredPrefs.GetInt(GameDataKey.nOOKeyChance, 0);

@@ -19,7 +19,7 @@ public class GameTools
         Time.timeScale = 1;
         LoadingScene.curScene = name;
         // Every scene goes through LoadingScene, which reads curScene to load the target.
-        Application.LoadLevel("LoadingScene");
+        Application.LoadLevel(SceneName.nLoading);
     }
 
     public static void setScollViewEnble(GameObject parentObj, bool enable)

@@ -94,35 +94,35 @@ public class MainUIManager : MonoBehaviour
         // the only entry, so popLayer does nothing there and the return button is hidden.
         if (mState == MainUIState.Space)
         {
-            m_ArrayList.Add(m_AllLayers[0]);
-            m_ArrayList.Add(m_AllLayers[1]);
-            m_ArrayList.Add(m_AllLayers[2]);
+            m_ArrayList.Add(stateToLayer(MainUIState.Cover));
+            m_ArrayList.Add(stateToLayer(MainUIState.ChoiceCar));
+            m_ArrayList.Add(stateToLayer(MainUIState.Space));
 
-            m_AllLayers[2].gameObject.SetActive(true);
+            stateToLayer(MainUIState.Space).gameObject.SetActive(true);
 
             m_CommonLayer.showBanner();
         }
         else if (mState == MainUIState.ChoiceCar)
         {
-            m_ArrayList.Add(m_AllLayers[0]);
-            m_ArrayList.Add(m_AllLayers[1]);
+            m_ArrayList.Add(stateToLayer(MainUIState.Cover));
+            m_ArrayList.Add(stateToLayer(MainUIState.ChoiceCar));
 
-            m_AllLayers[1].gameObject.SetActive(true);
+            stateToLayer(MainUIState.ChoiceCar).gameObject.SetActive(true);
             m_CommonLayer.showBanner();
         }
         else if (mState == MainUIState.Prop)
         {
-            m_ArrayList.Add(m_AllLayers[3]);
+            m_ArrayList.Add(stateToLayer(MainUIState.Prop));
 
-            m_AllLayers[3].gameObject.SetActive(true);
+            stateToLayer(MainUIState.Prop).gameObject.SetActive(true);
             m_CommonLayer.showBanner();
             m_CommonLayer.hideReturn();
         }
         else
         {
-            m_ArrayList.Add(m_AllLayers[0]);
+            m_ArrayList.Add(stateToLayer(MainUIState.Cover));
 
-            m_AllLayers[0].gameObject.SetActive(true);
+            stateToLayer(MainUIState.Cover).gameObject.SetActive(true);
 
             m_CommonLayer.hideBanner();
         }

@@ -9,7 +9,7 @@ public class MusicControl : MonoSingleton<MusicControl> {
     /// <summary>
     /// Index 0 is Menu, 1 Game, matching MusicEnum order used as the index.
     /// </summary>
-    AudioClip[] _AudioClip = new AudioClip[2];
+    AudioClip[] _AudioClip = new AudioClip[(int)MusicEnum.Length];
     MusicEnum _AudioEnum = MusicEnum.Length;
 
 	void Awake () {
@@ -20,8 +20,8 @@ public class MusicControl : MonoSingleton<MusicControl> {
         _MusicSource.playOnAwake = false;
         _MusicSource.loop = true;
 
-        _AudioClip[0] = getAudioClip("Audio/Music/Menu");
-        _AudioClip[1] = getAudioClip("Audio/Music/Game");
+        _AudioClip[(int)MusicEnum.Menu] = getAudioClip("Audio/Music/Menu");
+        _AudioClip[(int)MusicEnum.Game] = getAudioClip("Audio/Music/Game");
 	}
 
     public void updateMusic(MusicEnum audioEnum)

@@ -65,7 +65,7 @@ public class PauseLayer : GamePopUpLayer
     void OnQuit(GameObject obj)
     {
         MainUIManager.mState = MainUIManager.MainUIState.ChoiceCar;
-        GameTools.LoadLevel("MainScene");
+        GameTools.LoadLevel(SceneName.nMain);
     }
 
     void OnResume(GameObject obj)

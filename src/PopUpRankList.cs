@@ -50,7 +50,7 @@ public class PopUpRankList : MonoBehaviour {
 
 
 		// 50 lines are prebuilt; a response with more than 50 entries would index past the array.
-		m_RankItms = new ALeaderboard[50];
+		m_RankItms = new ALeaderboard[AspNet.RANKMAX];
 		UIGrid uiGrid = m_RankListParent.GetComponentInChildren<UIGrid> ();
 		if (uiGrid) {
 			for(int i=0;i<m_RankItms.Length;i++)

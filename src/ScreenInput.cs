@@ -207,7 +207,7 @@ public class ScreenInput : MonoBehaviour
 		}
 				Vector2 vecotr2;
 
-		float angle = Vector2.Angle (new Vector2 (0, 1),cache);
+		float angle = Vector2.Angle (Vector2.up,cache);
 		float distance = Vector2.Distance(start,end);
 		float originX;
 		float originY;

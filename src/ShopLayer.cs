@@ -66,10 +66,10 @@ public class ShopLayer : MainUILayer
 
             // The countdown counts down from four hours. With 1:15:30 elapsed it shows 2:44:30.
             // Hours, not TotalHours, is shown.
-            System.TimeSpan temp = new System.TimeSpan(4, 0, 0);
-            temp = temp - timeSpan;
+            System.TimeSpan remaining = new System.TimeSpan((int)GameConfig.nHour, 0, 0);
+            remaining = remaining - timeSpan;
 
-            m_LabelCountDown.text = temp.Hours.ToString() + ":" + temp.Minutes.ToString("D2") + ":" + temp.Seconds.ToString("D2");
+            m_LabelCountDown.text = remaining.Hours.ToString() + ":" + remaining.Minutes.ToString("D2") + ":" + remaining.Seconds.ToString("D2");
         }
     }
 

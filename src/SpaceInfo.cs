@@ -57,7 +57,7 @@ public class SpaceInfo : MonoBehaviour
 		m_SpriteName.spriteName = NAME + index;
 		
 		// Only index 0 can be locked or unlocked here; every higher index shows the closed panel.
-		if (index < 1)
+		if (index < GameConfig.LEVEL_ThisVersion)
 		{
 			if (GameSave.instance.GetLevelState (index) == GameSave.LevelState.Lock)
 			{

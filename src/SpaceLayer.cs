@@ -16,15 +16,15 @@ public class SpaceLayer : MainUILayer
 	/// <summary>
 	/// Starts outside the valid range 0-2, so the first centred button always counts as a change.
 	/// </summary>
-	private int m_CurLevel = 3;
+	private int m_CurLevel = GameConfig.LEVELMAX;
 	
 	void Awake ()
 	{
 		// Each cell is half the display width, so neighbouring stages peek in at the sides.
 		this.m_Grid.cellWidth = 0.5f * GameTools.GetDisplayWidth (this.gameObject);
 		
-		m_SpaceButtons = new SpaceButton[3];
-		for (int i=0; i<3; i++)
+		m_SpaceButtons = new SpaceButton[GameConfig.LEVELMAX];
+		for (int i=0; i<GameConfig.LEVELMAX; i++)
 		{
 			GameObject level = GameObject.Instantiate (this.LevelPerfab) as GameObject;
 			

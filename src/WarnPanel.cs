@@ -53,7 +53,7 @@ public class WarnPanel : MonoBehaviour {
 
 		// MainScene opens the shop through MainUIManager; any other scene opens it through
 		// GameUIManager.
-		if (Application.loadedLevelName.Equals("MainScene"))
+		if (Application.loadedLevelName.Equals(SceneName.nMain))
 		{
 			MainUIManager.instance.pushLayer(MainUIManager.MainUIState.Shop);
 		}
