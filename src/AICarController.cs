@@ -511,7 +511,7 @@ public class AICarController : DriveCar
                     times = realDamage * 3;
                 }
 
-                GameUIManager.instance.OnAddGameScore((uint)((float)times * 10));
+                GameUIManager.instance.OnAddGameScore((uint)(times * 10));
                 playerCollierTime = holdTime;
 
                 if (noBlood)

@@ -128,8 +128,7 @@ public class AICarsManager {
             m_AICarControllers[i].SetMaxBlood(bloodList[i]);
             m_AICarControllers[i].CarIndex = car.Index;
             GameUIManager.instance.OnNPCInitBlood(m_AICarControllers[i].CarIndex, m_AICarControllers[i].maxBloodValue);
-            Transform m_ShadowRoot = m_AICarControllers[i].transform.FindChild("Shadow");
-            ParticleManager.CreateAICarShadown(m_ShadowRoot);
+            ParticleManager.CreateAICarShadown(m_AICarControllers[i].transform.FindChild("Shadow"));
         }
     }
 

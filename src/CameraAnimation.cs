@@ -53,14 +53,13 @@ public class CameraAnimation {
 
     void computeMoveSpeed()
     {
-        float m_distance = 0;
+        float pathLength = 0;
         for (int i = 0; i < PathPosition.Length-1; i++)
         {
-            float _d = Vector3.Distance(PathPosition[i].position, PathPosition[i+1].position);
-            m_distance += _d;
+            pathLength += Vector3.Distance(PathPosition[i].position, PathPosition[i+1].position);
         }
         // For example a 30 unit path with moveTime 5 gives 6 units per second.
-        moveSpeed = m_distance / moveTime;
+        moveSpeed = pathLength / moveTime;
     }
 
     public bool DoAnimation()

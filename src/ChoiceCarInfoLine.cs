@@ -26,7 +26,7 @@ public class ChoiceCarInfoLine : MonoBehaviour {
         m_CurValue = 0;
         // The stat is read on a 0–10 scale. For example, 7 gives 70%, and any stat of 10 or more
         // is capped at 100%.
-        int _TargetValue = (int)((float)curValue / 10.0f * 100);
+        int _TargetValue = (int)(curValue / 10.0f * 100);
         if(_TargetValue >= 100)
         {
             _TargetValue = 100;
@@ -50,7 +50,7 @@ public class ChoiceCarInfoLine : MonoBehaviour {
 
 
             }
-            m_ProgressBar.value = (float)m_CurValue/100.0f;
+            m_ProgressBar.value = m_CurValue/100.0f;
         }
         
     }

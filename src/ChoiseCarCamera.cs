@@ -159,7 +159,7 @@ public class ChoiseCarCamera : MonoBehaviour {
         po1 -= distMaxLimit * jiazhi;
 
         UnityEngine.Debug.DrawLine(target.position, po1, Color.blue);
-        if (Physics.Linecast(target.position, po1, out colliderdHit, (int)isIgnoreColliders))
+        if (Physics.Linecast(target.position, po1, out colliderdHit, isIgnoreColliders))
             item_dist = Vector3.Distance(target.position, colliderdHit.point);
         else
             item_dist = distance;

@@ -26,7 +26,7 @@ public class ChooseCar3D : MonoBehaviour
 	//车辆数组
 	public ArrayList m_carArray=new ArrayList();
 	
-	private Vector2 tempPosition;
+	private Vector2 lastSwipePosition;
 	private float dpi=96;
 	
     void Awake()
@@ -148,9 +148,7 @@ public class ChooseCar3D : MonoBehaviour
     /// <param name="x">x轴位移</param>
     public void OnDrag(float x) {
 		// Scales 1024 drag units to 180 degrees per second.
-		float dragSpeed = x*180f/1024f;        //转换速度 （最大速度需要看后面的值与1024的比值）
-		
-		_RotateSpeed=dragSpeed;
+		_RotateSpeed=x*180f/1024f;        //转换速度 （最大速度需要看后面的值与1024的比值）
 	}
 
     public void OnPressed(bool press)
@@ -203,21 +201,20 @@ public class ChooseCar3D : MonoBehaviour
     {
         // A swipe turns off the auto spin until the next Reset.
         isAutoRotate = false;
-        tempPosition = gesture.startPosition;
+        lastSwipePosition = gesture.startPosition;
     }
 
     void On_Swipe(Gesture gesture)
     {
-        float distance = gesture.position.x - tempPosition.x;
         // Converts pixels to inches, times 20. At 96 dpi, a 96 px swipe turns the table 20
         // degrees.
-        float distance1 =  distance / dpi * 20;
-        RotationTable.Rotate(0, -distance1, 0);
+        float angle =  (gesture.position.x - lastSwipePosition.x) / dpi * 20;
+        RotationTable.Rotate(0, -angle, 0);
 
         // Turns this frame's rotation into a speed, so the table coasts after release.
-        OnDrag(-distance1 / Time.deltaTime * 10);
+        OnDrag(-angle / Time.deltaTime * 10);
 
-        tempPosition = gesture.position;
+        lastSwipePosition = gesture.position;
     }
 
     void On_TouchStart(Gesture gesture)

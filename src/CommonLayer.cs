@@ -76,8 +76,7 @@ public class CommonLayer : MonoBehaviour {
     /// </summary>
     public void OnNext(GameObject obj)
     {
-        MainUIManager.MainUIState _curMainUIState = MainUIManager.instance.getCurMainUIState();
-        switch(_curMainUIState)
+        switch(MainUIManager.instance.getCurMainUIState())
         {
             case MainUIManager.MainUIState.ChoiceCar:
                 MainUIManager.instance.pushLayer(MainUIManager.MainUIState.Space);

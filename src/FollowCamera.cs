@@ -84,7 +84,7 @@ public class FollowCamera : MonoBehaviour {
     void LateUpdate()
     { 
         // Does nothing until a target is set, and leaves the camera to the shake while it lasts.
-        if (!(bool)CurrentTarget || shake_intensity > 0)
+        if (!CurrentTarget || shake_intensity > 0)
             return;
 
         // Detached once so all later positions are in world space.
@@ -251,7 +251,7 @@ public class FollowCamera : MonoBehaviour {
         Vector3 jiazhi = (CurrentTarget.position - po).normalized;
         po1 -= distMaxLimit * jiazhi;
         UnityEngine.Debug.DrawLine(CurrentTarget.position, po1, Color.blue);
-        if (Physics.Linecast(CurrentTarget.position, po1, out colliderdHit,(int)isChackColliders))
+        if (Physics.Linecast(CurrentTarget.position, po1, out colliderdHit,isChackColliders))
             item_dist = Vector3.Distance(CurrentTarget.position, colliderdHit.point);
         else
             item_dist = distance+100;

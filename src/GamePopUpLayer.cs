@@ -23,7 +23,7 @@ public abstract class GamePopUpLayer : MonoBehaviour
 
 		// Width is scaled from the UIRoot active height by the camera aspect ratio; height is
 		// returned as a fixed 1080.
-		float displayWidth = root.activeHeight * ((float)cam.pixelWidth / (float)cam.pixelHeight);
+		float displayWidth = root.activeHeight * ((float)cam.pixelWidth / cam.pixelHeight);
 
 		return new Vector2 (displayWidth, 1080);
 	}

@@ -259,7 +259,7 @@ public class GameSave
             m_gameData.nQuality = value;
             // Stored as 1 for Low and 0 for High, matching the enum order read back in
             // loadGameData.
-            PlayerPrefs.SetInt(GameDataKey.nKeyQuality, (int)((m_gameData.nQuality == Quality.Low) ? 1 : 0));
+            PlayerPrefs.SetInt(GameDataKey.nKeyQuality, ((m_gameData.nQuality == Quality.Low) ? 1 : 0));
             PlayerPrefs.Save();
         }
     }
@@ -272,7 +272,7 @@ public class GameSave
         set
         {
             m_gameData.nSound = value;
-            PlayerPrefs.SetInt(GameDataKey.nKeySound, (int)((m_gameData.nSound) ? 1 : 0));
+            PlayerPrefs.SetInt(GameDataKey.nKeySound, ((m_gameData.nSound) ? 1 : 0));
             PlayerPrefs.Save();
         }
     }
@@ -285,7 +285,7 @@ public class GameSave
         set
         {
             m_gameData.nShowControl = value;
-            PlayerPrefs.SetInt(GameDataKey.nKeyControlShowed, (int)((m_gameData.nShowControl) ? 1 : 0));
+            PlayerPrefs.SetInt(GameDataKey.nKeyControlShowed, ((m_gameData.nShowControl) ? 1 : 0));
             PlayerPrefs.Save();
         }
     }
@@ -299,7 +299,7 @@ public class GameSave
         set
         {
             m_gameData.nGuide=value;
-            PlayerPrefs.SetInt(GameDataKey.nKeyGuide, (int)((m_gameData.nGuide) ? 1 : 0));
+            PlayerPrefs.SetInt(GameDataKey.nKeyGuide, ((m_gameData.nGuide) ? 1 : 0));
             PlayerPrefs.Save();
         }
     }

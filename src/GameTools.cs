@@ -83,9 +83,7 @@ public class GameTools
     private static UIFont getFont(string path)
     {
         UIFont rfont = null;
-        object objt = Resources.Load(path);
-        GameObject gameObj = null;
-        gameObj = objt as GameObject;
+        GameObject gameObj = Resources.Load(path) as GameObject;
         if (gameObj)
         {
             rfont = gameObj.GetComponent<UIFont>();
@@ -135,11 +133,11 @@ public class GameTools
         Camera mGuiCamera = obj.transform.root.GetComponentInChildren<Camera>();
         UIRoot mRoot = obj.transform.root.GetComponent<UIRoot>();
         // Width in UI units at the root's active height, never below 1080.
-        float fhWidth = mRoot.activeHeight * ((float)mGuiCamera.pixelWidth / (float)mGuiCamera.pixelHeight);
-        if (fhWidth < 1080)
+        float displayWidth = mRoot.activeHeight * ((float)mGuiCamera.pixelWidth / mGuiCamera.pixelHeight);
+        if (displayWidth < 1080)
         {
-            fhWidth = 1080;
+            displayWidth = 1080;
         }
-        return fhWidth;
+        return displayWidth;
     }
 }

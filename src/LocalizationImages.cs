@@ -39,8 +39,7 @@ public class LocalizationImages : MonoBehaviour {
             return;
         }
         string sprite_name = sprite.spriteName;
-        string new_name = adjustName(sprite_name);
-        sprite_name = getFullName(new_name);
+        sprite_name = getFullName(adjustName(sprite_name));
         
         sprite.spriteName = sprite_name;
         // MakePixelPerfect can change the scale, so the original scale is put back.
@@ -63,14 +62,10 @@ public class LocalizationImages : MonoBehaviour {
         string pressed = imagebutton.pressedSprite;
         string disabled = imagebutton.disabledSprite;
 
-        string new_normal = adjustName(normal);
-        string new_hover = adjustName(hover);
-        string new_pressed = adjustName(pressed);
-        string new_disabled = adjustName(disabled);
-        normal = getFullName(new_normal);
-        hover = getFullName(new_hover);
-        pressed = getFullName(new_pressed);
-        disabled = getFullName(new_disabled);
+        normal = getFullName(adjustName(normal));
+        hover = getFullName(adjustName(hover));
+        pressed = getFullName(adjustName(pressed));
+        disabled = getFullName(adjustName(disabled));
 
         imagebutton.normalSprite = normal;
         imagebutton.hoverSprite = hover;
@@ -95,17 +90,16 @@ public class LocalizationImages : MonoBehaviour {
         }
         string normal = button.normalSprite;
 
-        string new_normal = adjustName(normal);
-        normal = getFullName(new_normal);
+        normal = getFullName(adjustName(normal));
         button.normalSprite = normal;
     }
 
     /// <summary>
     /// Both name hooks currently return the name unchanged.
     /// </summary>
-    string adjustName(string fullname)
+    string adjustName(string name)
     {
-        return fullname;
+        return name;
     }
 
     string getFullName(string name)

@@ -308,7 +308,6 @@ public class MainGame : MonoBehaviour
 	/// </summary>
 	/// <returns>The game scene info.</returns>
 	public static GameSceneInfo GetGameSceneInfo(){
-		GameSceneInfo sceneInfo = null;
 		// Each level defines rivals per round for rounds 1 to 10 plus one entry for every round
 		// after that; unknown scenes use the Level01 numbers with a level index of 0.
 		RoundInfo[] roundList = new RoundInfo[10];
@@ -381,7 +380,6 @@ public class MainGame : MonoBehaviour
 			//关卡
 			levelIndex = 0;
 		}	
-		sceneInfo = new GameSceneInfo (roundList, roundInfo11, levelIndex);
-		return sceneInfo;
+		return new GameSceneInfo (roundList, roundInfo11, levelIndex);
 	}
 }

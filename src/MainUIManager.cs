@@ -261,9 +261,7 @@ public class MainUIManager : MonoBehaviour
     /// </summary>
     public void showPopUp(MainUIState mainUIState)
     {
-        MainUILayer mainUILayer = stateToLayer(mainUIState);
-
-        mainUILayer.showLayer();
+        stateToLayer(mainUIState).showLayer();
     }
 
     public void callback_buyGold()

@@ -90,9 +90,7 @@ public class MusicControl : MonoSingleton<MusicControl> {
 
     AudioClip getAudioClip(string path)
     {
-        AudioClip audio = null;
-        object objt = Resources.Load(path);
-        audio = objt as AudioClip;
+        AudioClip audio = Resources.Load(path) as AudioClip;
         if (audio == null)
         {
             Debug.LogError("警告：音效加载所传递的路径 " + path + "错误");

@@ -129,8 +129,6 @@ public class NPCLayer : MonoBehaviour
 	/// </summary>
 	private void startAction (NPCItem item)
 	{
-		TweenScale scaleUI = item.gameObject.GetComponent<TweenScale> ();
-
 		Debug.LogError ("item.GetComponent<UIWidget>().alpha = " + item.GetComponent<UIWidget> ().alpha);
 
 		//出现过一次了，后面就不出现了
@@ -139,7 +137,7 @@ public class NPCLayer : MonoBehaviour
 		}
 
 		item.transform.localScale = new Vector3 (0, 1, 1);
-		TweenScale tScale = TweenScale.Begin (item.gameObject, 0.1f, Vector3.one);
+		TweenScale.Begin (item.gameObject, 0.1f, Vector3.one);
 	}
 
 	/// <summary>

@@ -140,14 +140,14 @@ public class PopUpRankBanner : MonoBehaviour {
 	{
 		UIRoot uiRoot = transform.root.GetComponent<UIRoot> ();
 
-		TweenPosition tween1 = TweenPosition.Begin (m_gameObjectBanner, TIME, new Vector3 (0, -uiRoot.activeHeight / 2 - 90, 0));
+		TweenPosition tween = TweenPosition.Begin (m_gameObjectBanner, TIME, new Vector3 (0, -uiRoot.activeHeight / 2 - 90, 0));
 		// The receiver is cleared first, then set below, so only the hide callback is attached to
 		// this tween.
-		tween1.eventReceiver = null;
+		tween.eventReceiver = null;
 
-		TweenAlpha tween2 = TweenAlpha.Begin (m_BoxColliderColse.gameObject, TIME, 0);
-		tween1.eventReceiver = gameObject;
-		tween1.callWhenFinished = "callback_hidelayer";
+		TweenAlpha.Begin (m_BoxColliderColse.gameObject, TIME, 0);
+		tween.eventReceiver = gameObject;
+		tween.callWhenFinished = "callback_hidelayer";
 	}
 
 	/// <summary>

@@ -188,10 +188,9 @@ public class PopUpRankList : MonoBehaviour {
 				if(resultSplit.Length>=3)
 				{
 
-					string typestr = resultSplit[0];
 					RankType ranktype = RankType.Global;
 					// An unknown type string falls back to Global.
-					switch(typestr)
+					switch(resultSplit[0])
 					{
 					case "global":
 						ranktype = RankType.Global;

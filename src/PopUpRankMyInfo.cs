@@ -55,16 +55,15 @@ public class PopUpRankMyInfo : MonoBehaviour {
 		//2排除英文不足3字符
 		//【1】字数不足3位
 		m_LabelWarn.enabled = true;
-		int m_Length = System.Text.Encoding.Default.GetByteCount (m_Input.label.text);
-		if (m_Length < 3) {
+		int byteCount = System.Text.Encoding.Default.GetByteCount (m_Input.label.text);
+		if (byteCount < 3) {
 			m_LabelWarn.text = LanguageLeaderboard.instance.RankInfo_NameShort;
 			return;
 		}
 		//【2】字符串包含非法字符
-		string strEr = "|";
 		// | and # are the server's field and record separators, so a name holding them would break
 		// list parsing.
-		if (m_Input.label.text.Contains(strEr) || m_Input.label.text.Contains("#")) {
+		if (m_Input.label.text.Contains("|") || m_Input.label.text.Contains("#")) {
 			m_LabelWarn.text = LanguageLeaderboard.instance.RankInfo_NameChars;
 			return;
 		}

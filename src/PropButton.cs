@@ -20,8 +20,7 @@ public class PropButton : MonoBehaviour {
         m_InUseObj = transform.parent.FindChild("Sprite - InUse").gameObject;
         m_InUseObj.SetActive(false);
 
-        int nPrice = GameData.instance.getPropPrice(m_PropType);
-        m_GoldLable.text = GameTools.numberToString((uint)nPrice);
+        m_GoldLable.text = GameTools.numberToString((uint)GameData.instance.getPropPrice(m_PropType));
 	}
 
     void OnClick()

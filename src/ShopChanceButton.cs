@@ -12,9 +12,6 @@ public class ShopChanceButton : MonoBehaviour {
 
     public void init()
     {
-        GameData gameData = GameData.instance;
-        
-
         // Chinese shows the raw price, while other languages divide it by 100. For example, 600 is
         // shown as 6.
         if (GameConfig.nLanguage == Language.CHINESE)
