@@ -42,7 +42,7 @@ public class AICarController : DriveCar
 
     public NavMeshPath path_NavMeshPath;
 
-    private float maxFC = 5.0f;
+    private float maxOffGroundTime = 5.0f;
 
     private float holdTime = 2;
     private bool isBegined = false;
@@ -53,12 +53,12 @@ public class AICarController : DriveCar
     /// </summary>
     private LayerMask reverseLayerMask;
 
-    private float tempFC = 0;
+    private float offGroundTime = 0;
 
 
 
-    float CollisionTime = 1.0f;
-    private bool isCollision;
+    float pathStartDelay = 1.0f;
+    private bool isWaitingForPath;
     private bool isLockTarget = true;
     private float lostCollideredValue = 0;
 
@@ -87,8 +87,8 @@ public class AICarController : DriveCar
         path_NavMeshPath = new NavMeshPath();
         bloodValue = maxBloodValue;
         // Delay in seconds before an Initiative car starts pathing, between 1 and 3.
-        CollisionTime = RandomAValue();
-        isCollision = true;
+        pathStartDelay = RandomAValue();
+        isWaitingForPath = true;
         // Starts in Random mode with a spawn point target, so TempTarget is set before the first
         // path query.
         getARandomTarget();
@@ -137,33 +137,33 @@ public class AICarController : DriveCar
     }
 
     /// <summary>
-    /// Counts wheels touching the "ground" layer; after maxFC seconds with none (for example on its
-    /// roof) the car is moved to a free spawn point and made undying.
+    /// Counts wheels touching the "ground" layer; after maxOffGroundTime seconds with none (for
+    /// example on its roof) the car is moved to a free spawn point and made undying.
     /// </summary>
     void CalculateDamage()
     {
         // Dead cars are never reset.
         if (bloodValue<=0) { return; }
-        int tempNumber = 0;
+        int groundedWheels = 0;
         foreach (var wData in m_vehicle.wheelData)
         {
             WheelHit hit;
             if (wData.collider.isGrounded && wData.collider.isGrounded
                 && wData.collider.GetGroundHit(out hit) && hit.collider.gameObject.layer == LayerMask.NameToLayer("ground"))
             {
-                tempNumber++;
+                groundedWheels++;
             }
         }
-        if (tempNumber > 0)
+        if (groundedWheels > 0)
         {
-            tempFC = 0;
+            offGroundTime = 0;
         }
         else
         {
-            tempFC += Time.deltaTime;
-            if (tempFC >= maxFC)
+            offGroundTime += Time.deltaTime;
+            if (offGroundTime >= maxOffGroundTime)
             {
-                tempFC = 0;
+                offGroundTime = 0;
                 MainGame.Instance.ResetAICarPosition(transform);
                 Undying();
             }
@@ -188,7 +188,7 @@ public class AICarController : DriveCar
             {
                 if (IsHaveBlood())
                 {
-                    // An Initiative car with a target waits out CollisionTime with the inputs
+                    // An Initiative car with a target waits out pathStartDelay with the inputs
                     // released before following the path.
                     if (AiCarDriverMode == AICarDriverMode.Initiative && TempTarget!=null)
                     {
@@ -358,13 +358,13 @@ public class AICarController : DriveCar
     bool IsGetPath()
     {
         bool result = true;
-        if (isCollision)
+        if (isWaitingForPath)
         {
-            CollisionTime -= Time.deltaTime;
-            if (CollisionTime <= 0)
+            pathStartDelay -= Time.deltaTime;
+            if (pathStartDelay <= 0)
             {
-                CollisionTime = 0;
-                isCollision = false;
+                pathStartDelay = 0;
+                isWaitingForPath = false;
             }
             result = false;
         }

@@ -35,28 +35,28 @@ public class AICarCreateGroup : MonoBehaviour
         }
         else
         {
-            Transform[] _arrayList = new Transform[length];
-            ArrayList tempArrayList = new ArrayList();
+            Transform[] positions = new Transform[length];
+            ArrayList freePositions = new ArrayList();
 
             for (int j = 0; j < m_AICarCreatePositionList.Length; j++)
             {
                 if (!m_AICarCreatePositionList[j].IsHaveSomething())
                 {
-                    tempArrayList.Add(m_AICarCreatePositionList[j]);
+                    freePositions.Add(m_AICarCreatePositionList[j]);
                 }
             }
 
 
             for (int i = 0; i < length; i++)
             {
-                if (tempArrayList.Count == 0)
-                    tempArrayList.AddRange(m_AICarCreatePositionList);
-                int randomValue = UnityEngine.Random.Range(0, tempArrayList.Count);
-                AICarCreatePosition tempPostion = tempArrayList[randomValue] as AICarCreatePosition;
-                _arrayList[i] = tempPostion.transform;
-                tempArrayList.Remove(tempPostion);
+                if (freePositions.Count == 0)
+                    freePositions.AddRange(m_AICarCreatePositionList);
+                int randomValue = UnityEngine.Random.Range(0, freePositions.Count);
+                AICarCreatePosition position = freePositions[randomValue] as AICarCreatePosition;
+                positions[i] = position.transform;
+                freePositions.Remove(position);
             }
-            return _arrayList;
+            return positions;
         }
     }
 
@@ -73,13 +73,13 @@ public class AICarCreateGroup : MonoBehaviour
         }
         else
         {
-            Transform[] _arrayList = new Transform[length];
+            Transform[] positions = new Transform[length];
 
             for (int i = 0; i < length; i++)
             {
-                _arrayList[i] = m_AICarCreatePositionList[i].transform;
+                positions[i] = m_AICarCreatePositionList[i].transform;
             }
-            return _arrayList;
+            return positions;
         }
     }
 

@@ -9,10 +9,10 @@ public class AICarCreatePosition : MonoBehaviour {
     {
         Debug.DrawRay(transform.position,transform.forward*2.5f,Color.red);
         
-        Collider[] hit = Physics.OverlapSphere(transform.position,3f);
-        for (int i = 0; i < hit.Length; i++)
+        Collider[] colliders = Physics.OverlapSphere(transform.position,3f);
+        for (int i = 0; i < colliders.Length; i++)
         {
-            if (hit[i].gameObject.layer != LayerMask.NameToLayer("ground"))
+            if (colliders[i].gameObject.layer != LayerMask.NameToLayer("ground"))
             {
                 return true;
             }

@@ -27,11 +27,11 @@ public class AICarsManager {
     private bool showArrow;
 
 
-    public AICarsManager(AICarCreateGroup aiCarCreateGroup, GameSceneInfo info, GameObject nPlayerCar)
+    public AICarsManager(AICarCreateGroup aiCarCreateGroup, GameSceneInfo info, GameObject playerCar)
     {
         m_AICarCreateGroup = aiCarCreateGroup;
         sceneInfo = info;
-        PlayerCar = nPlayerCar.transform;
+        PlayerCar = playerCar.transform;
         // Ten car prefabs; CarIndex later identifies each car in the UI.
         carLoad = new LoadObject[10];
 
@@ -78,44 +78,44 @@ public class AICarsManager {
 
     public void CreateAICars(int roundNumber)
     {
-        Transform[] _arrayList = null;
-        RoundInfo m_RoundInfo = null;
+        Transform[] positions = null;
+        RoundInfo roundInfo = null;
         // Rounds 0 to 9 use their own entry; any later round shares Roundinfo11.
         if (roundNumber<=9)
         {
-            m_RoundInfo = sceneInfo.RoundInfoList[roundNumber];
+            roundInfo = sceneInfo.RoundInfoList[roundNumber];
         }
         else
         {
-            m_RoundInfo = sceneInfo.Roundinfo11;
+            roundInfo = sceneInfo.Roundinfo11;
         }
-        m_RoundInfo.InitWithRoundNumber(roundNumber);
+        roundInfo.InitWithRoundNumber(roundNumber);
 
         // Rounds below 3 use fixed spawn points in child order; later rounds use random free ones.
         if (roundNumber < 3)
         {
-            _arrayList = m_AICarCreateGroup.GetHardCreatePositionList(m_RoundInfo.AiCarNumber);
+            positions = m_AICarCreateGroup.GetHardCreatePositionList(roundInfo.AiCarNumber);
         }
         else
         {
-            _arrayList = m_AICarCreateGroup.GetCreatePositionList(m_RoundInfo.AiCarNumber);
+            positions = m_AICarCreateGroup.GetCreatePositionList(roundInfo.AiCarNumber);
         }
 
-        AICars = new Transform[m_RoundInfo.AiCarNumber];
-        m_AICarControllers = new AICarController[m_RoundInfo.AiCarNumber];
+        AICars = new Transform[roundInfo.AiCarNumber];
+        m_AICarControllers = new AICarController[roundInfo.AiCarNumber];
 
         carArray = new ArrayList(carLoad);
 
-        int[] bloodList = m_RoundInfo.GetBloodList();
+        int[] bloodList = roundInfo.GetBloodList();
 
-        for (int i = 0; i < _arrayList.Length; i++)
+        for (int i = 0; i < positions.Length; i++)
         {
             // The upper bound is exclusive, so every entry left can be picked.
             int index = UnityEngine.Random.Range(0, carArray.Count);
             LoadObject car = (LoadObject)carArray[index];
             carArray.RemoveAt(index); 
 
-            GameObject newCar = GameObject.Instantiate(car.Obj, _arrayList[i].position, _arrayList[i].rotation) as GameObject;
+            GameObject newCar = GameObject.Instantiate(car.Obj, positions[i].position, positions[i].rotation) as GameObject;
 
             AICars[i]= newCar.transform;
             newCar.transform.LookAt(MainGame.Instance.CreateCarPosition);
@@ -134,9 +134,9 @@ public class AICarsManager {
 
     public void ResetAICarPosition(Transform aiCar)
     {
-        Transform[] _arrayList = m_AICarCreateGroup.GetCreatePositionList(1);
-        aiCar.position = _arrayList[0].position;
-        aiCar.rotation = _arrayList[0].rotation;
+        Transform[] positions = m_AICarCreateGroup.GetCreatePositionList(1);
+        aiCar.position = positions[0].position;
+        aiCar.rotation = positions[0].rotation;
     }
 
     public void SetCarStart()
@@ -147,8 +147,8 @@ public class AICarsManager {
         }
     }
 
-    int temp = 0;
-    int maxTemp = 30;
+    int callCount = 0;
+    int callsPerChoice = 30;
 
     public void UpdateAiCarTarget()
     {
@@ -161,41 +161,41 @@ public class AICarsManager {
     /// </summary>
     void GetAAiCarToMovePlayer()
     {
-        temp++;
-        if (temp >= maxTemp)
+        callCount++;
+        if (callCount >= callsPerChoice)
         {
-            temp = 0;
+            callCount = 0;
         }
         else
         {
             return;
         }
 
-        ArrayList tempAiCarControllerList = new ArrayList();
+        ArrayList livingCars = new ArrayList();
         for (int i = 0; i < m_AICarControllers.Length; i++)
         {
             if (m_AICarControllers[i].bloodValue > 0)
             {
-                tempAiCarControllerList.Add(m_AICarControllers[i]);
+                livingCars.Add(m_AICarControllers[i]);
             }
         }
-        if (tempAiCarControllerList.Count <= 0)
+        if (livingCars.Count <= 0)
         {
             return;
         }
 
-        for (int i = 0; i < tempAiCarControllerList.Count; i++)
+        for (int i = 0; i < livingCars.Count; i++)
         {
-            AICarController aiCar = (AICarController)tempAiCarControllerList[i];
+            AICarController aiCar = (AICarController)livingCars[i];
             if (aiCar.AiCarDriverMode == AICarDriverMode.Initiative)
             {
                 return;
             }
         }
 
-        int index = UnityEngine.Random.Range(0, tempAiCarControllerList.Count);
-        AICarController m_AICarController = (AICarController)tempAiCarControllerList[index];
-        m_AICarController.AiCarDriverMode = AICarDriverMode.Initiative;
+        int index = UnityEngine.Random.Range(0, livingCars.Count);
+        AICarController hunter = (AICarController)livingCars[index];
+        hunter.AiCarDriverMode = AICarDriverMode.Initiative;
     }
 
 
@@ -209,18 +209,18 @@ public class AICarsManager {
     public AICarController GetMinDistanceCarInfo(out float n_distance)
     {
         float minDistance = float.PositiveInfinity;
-        AICarController tempCarController = null;
+        AICarController nearestCar = null;
         foreach (AICarController item in m_AICarControllers)
         {
             float distance = Vector3.Distance(PlayerCar.position, item.transform.position);
             if (distance < minDistance)
             {
                 minDistance = distance;
-                tempCarController = item;
+                nearestCar = item;
             }
         }
         n_distance = minDistance;
-        return tempCarController;
+        return nearestCar;
     }
 
     /// <summary>
@@ -241,27 +241,27 @@ public class AICarsManager {
 
     public void PauseSound()
     {
-        VehicleAudio temp = PlayerCar.GetComponent<VehicleAudio>();
-        if (temp) { temp.Pause(); }
+        VehicleAudio vehicleAudio = PlayerCar.GetComponent<VehicleAudio>();
+        if (vehicleAudio) { vehicleAudio.Pause(); }
 
         for (int i = 0; i < m_AICarControllers.Length; i++)
         {
-            temp = m_AICarControllers[i].GetComponent<VehicleAudio>();
-            if (temp) { temp.Pause(); }
+            vehicleAudio = m_AICarControllers[i].GetComponent<VehicleAudio>();
+            if (vehicleAudio) { vehicleAudio.Pause(); }
         }
     }
 
     public void ContinueSound()
     {
-        VehicleAudio temp = PlayerCar.GetComponent<VehicleAudio>();
-        if (temp) { temp.Continue(); }
+        VehicleAudio vehicleAudio = PlayerCar.GetComponent<VehicleAudio>();
+        if (vehicleAudio) { vehicleAudio.Continue(); }
 
         for (int i = 0; i < m_AICarControllers.Length; i++)
         {
             if (m_AICarControllers[i])
             {
-                temp = m_AICarControllers[i].GetComponent<VehicleAudio>();
-                if (temp) { temp.Continue(); }
+                vehicleAudio = m_AICarControllers[i].GetComponent<VehicleAudio>();
+                if (vehicleAudio) { vehicleAudio.Continue(); }
             }
         }
     }

@@ -42,10 +42,10 @@ public class DriveCar : MonoBehaviour
 	protected bool isUndying = false;
 
 	private float undyingTime = 2f;
-	private float updateHz = 0.1f;
+	private float blinkInterval = 0.1f;
 
-	private float updateUndyingTime = 0f;
-	private float hzTempTime = 0f;
+	private float undyingElapsed = 0f;
+	private float blinkTime = 0f;
 
 	public bool isDeaded = false;
 
@@ -102,8 +102,8 @@ public class DriveCar : MonoBehaviour
 	/// <summary>
 	/// Resets current health to full as well, so calling it mid-fight also heals.
 	/// </summary>
-	public void SetMaxBlood(int _value) {
-		maxBloodValue = _value;
+	public void SetMaxBlood(int maxBlood) {
+		maxBloodValue = maxBlood;
 		bloodValue = maxBloodValue;
 	}
 	
@@ -119,8 +119,8 @@ public class DriveCar : MonoBehaviour
 			}
 			
 			//计算应该到达的飘烟速率
-			float tempValue = particleRate * (1- bloodValue / maxBloodValue);
-			if(m_Smoke.emissionRate != tempValue){
+			float targetRate = particleRate * (1- bloodValue / maxBloodValue);
+			if(m_Smoke.emissionRate != targetRate){
 				m_Smoke.emissionRate = particleRate * (1- bloodValue / maxBloodValue);
 			}
 			
@@ -151,16 +151,16 @@ public class DriveCar : MonoBehaviour
 	/// </summary>
 	protected void UpdateUndying(){
 		if (isUndying) {
-			updateUndyingTime += Time.deltaTime;
-			hzTempTime += Time.deltaTime;
-			if(hzTempTime >= updateHz){
+			undyingElapsed += Time.deltaTime;
+			blinkTime += Time.deltaTime;
+			if(blinkTime >= blinkInterval){
 				// Subtracting rather than zeroing keeps the blink period steady when frame times
 				// do not divide 0.1 evenly.
-				hzTempTime -= updateHz;
+				blinkTime -= blinkInterval;
 				Body.gameObject.SetActive(!Body.gameObject.activeSelf);
 				wheelModes.gameObject.SetActive(!wheelModes.gameObject.activeSelf);
 			}
-			if(updateUndyingTime >= undyingTime){
+			if(undyingElapsed >= undyingTime){
 				Body.gameObject.SetActive(true);
 				wheelModes.gameObject.SetActive(true);
 				isUndying = false;
@@ -170,8 +170,8 @@ public class DriveCar : MonoBehaviour
 	
 	public void Undying(){
 		isUndying = true;
-		updateUndyingTime = 0f;
-		hzTempTime = 0f;
+		undyingElapsed = 0f;
+		blinkTime = 0f;
 	}
 	#endregion
 	
@@ -192,25 +192,25 @@ public class DriveCar : MonoBehaviour
 				Rigidbody otherrRigidbody = other.GetComponent<Rigidbody>();
 				
 				float otherKineticEnergy = otherCar.currentKineticEnergy;
-				float otherComputeValue = otherrRigidbody.mass * otherrRigidbody.velocity.magnitude *  otherrRigidbody.velocity.magnitude * 0.5f;
-				float computeValue = m_Rigidbody.mass*m_Rigidbody.velocity.magnitude * m_Rigidbody.velocity.magnitude * 0.5f;
+				float otherEnergyNow = otherrRigidbody.mass * otherrRigidbody.velocity.magnitude *  otherrRigidbody.velocity.magnitude * 0.5f;
+				float energyNow = m_Rigidbody.mass*m_Rigidbody.velocity.magnitude * m_Rigidbody.velocity.magnitude * 0.5f;
 				
 				if(currentKineticEnergy>0){
 					// Kinetic energy lost in the crash (energy before minus energy now, each as
 					// m*v*v/2), then split by the other car's share of the incoming energy. For
 					// example, with 1000 here, 3000 from the other car and 2000 left, 2000 is lost
 					// and this car takes 2000*3000/4000 = 1500.
-					lostValue = currentKineticEnergy + otherKineticEnergy - (computeValue + otherComputeValue);
+					lostValue = currentKineticEnergy + otherKineticEnergy - (energyNow + otherEnergyNow);
 					lostValue = lostValue * otherKineticEnergy / (currentKineticEnergy + otherKineticEnergy);
 				} else {
 					// This car was still, so it takes all the energy the other car lost.
-					lostValue =  otherKineticEnergy - otherComputeValue;
+					lostValue =  otherKineticEnergy - otherEnergyNow;
 				}
 			}
 		} else {
-			float damageValue = m_Rigidbody.mass*m_Rigidbody.velocity.magnitude * m_Rigidbody.velocity.magnitude * 0.5f;
+			float energyNow = m_Rigidbody.mass*m_Rigidbody.velocity.magnitude * m_Rigidbody.velocity.magnitude * 0.5f;
 			// A hit on a static object costs whatever this car's own energy dropped.
-			lostValue = currentKineticEnergy - damageValue;
+			lostValue = currentKineticEnergy - energyNow;
 		}
 		return lostValue;
 	}
@@ -240,22 +240,22 @@ public class DriveCar : MonoBehaviour
 
 	//根据玩家的撞击不同部位来处理伤害
 	public float damageByPosition(Collision collision, out bool IsDead){
-		float value = ComputeLoseKineticEnergy (collision);
+		float lostEnergy = ComputeLoseKineticEnergy (collision);
 
 		// The damage rate depends on which named child collider of this car was hit; any other
 		// collider name takes no damage.
-		string tempName_0 = collision.contacts [0].thisCollider.transform.name;
+		string partName = collision.contacts [0].thisCollider.transform.name;
 		float damageRate = 1.0f;
-		if (tempName_0 == "Head") {
+		if (partName == "Head") {
 			//伤害加成
 			damageRate = GameConfig.forward_coefficient;
-		} else if (tempName_0 == "Body") {
+		} else if (partName == "Body") {
 			//伤害加成
 			damageRate = GameConfig.body_coefficient;
-		} else if (tempName_0 == "Tail") {
+		} else if (partName == "Tail") {
 			//伤害加成
 			damageRate = GameConfig.tail_coefficient;
-		} else if (tempName_0 == "Top") {
+		} else if (partName == "Top") {
 			//伤害加成
 			damageRate = GameConfig.top_coefficient;
 		} else {
@@ -269,22 +269,22 @@ public class DriveCar : MonoBehaviour
 
 		if (this.gameObject.layer == LayerMask.NameToLayer ("PlayerCar")) {
 			if (collision.contacts [0].otherCollider.gameObject.layer == LayerMask.NameToLayer ("AICar")) {
-				DriveCar tempOtherCar = collision.contacts [0].otherCollider.transform.root.GetComponent<DriveCar> ();
-				if(tempOtherCar.bloodValue > 0){
+				DriveCar otherCar = collision.contacts [0].otherCollider.transform.root.GetComponent<DriveCar> ();
+				if(otherCar.bloodValue > 0){
 					// The divisors turn energy into health loss: the player takes 1/1300 from AI
 					// cars and 1/1200 from anything else, and AI cars take 1/800.
-					resultValeuOfDamage = value * damageRate / 1300f;
+					resultValeuOfDamage = lostEnergy * damageRate / 1300f;
 				} else {
 					IsDead = false;
 					return 0;
 				}
 			} else {
 				//AICar动能系数
-				resultValeuOfDamage = value * damageRate / 1200f;
+				resultValeuOfDamage = lostEnergy * damageRate / 1200f;
 			}
 		} else {
 			//Player动能系数
-			resultValeuOfDamage = value * damageRate / 800f;
+			resultValeuOfDamage = lostEnergy * damageRate / 800f;
 		}
 
 		return ReduceBlood (resultValeuOfDamage, out IsDead);

@@ -8,7 +8,7 @@ public class ShieldBar : MonoBehaviour {
     public int currentShieldValue;		//当前盾的值
     private int maxShieldValue = 4;     //最大盾值
     public Transform Shield_Transform;  //一个圈的特效
-    private float tempTime = 0;
+    private float elapsedTime = 0;
     private float timeOfDuration = 5f;  //特效的持续时间
     public bool isGuard = false;             //指示当前是否抵挡
 
@@ -35,8 +35,8 @@ public class ShieldBar : MonoBehaviour {
 
         if (isGuard)
         {
-            tempTime += Time.deltaTime;
-            if (tempTime >= timeOfDuration)
+            elapsedTime += Time.deltaTime;
+            if (elapsedTime >= timeOfDuration)
                 isGuard = false;
         }
 
@@ -46,7 +46,7 @@ public class ShieldBar : MonoBehaviour {
         Color mycolor = Shield_Transform.GetComponent<Renderer>().material.color;
 
         // Alpha falls linearly over the guard time. At 2.5 s of 5 s it is 0.5.
-        Shield_Transform.GetComponent<Renderer>().material.color = new Color(mycolor.r, mycolor.g, mycolor.b, (timeOfDuration - tempTime) / timeOfDuration);
+        Shield_Transform.GetComponent<Renderer>().material.color = new Color(mycolor.r, mycolor.g, mycolor.b, (timeOfDuration - elapsedTime) / timeOfDuration);
 	}
 
 
@@ -60,7 +60,7 @@ public class ShieldBar : MonoBehaviour {
         {
             currentShieldValue -= 1;
             isGuard = true;
-            tempTime = 0f;
+            elapsedTime = 0f;
         }
         // Loops up to maxShieldValue (4), so this object needs at least four children.
         for (int i = 0; i < maxShieldValue; i++)
