@@ -12,7 +12,7 @@ public class CarStage : MonoBehaviour {
 
 	public Transform[] Lights;
 
-	float timeTemp = 0;
+	float elapsed = 0;
 
 	float changeTime = 0.5f;
 
@@ -37,12 +37,12 @@ public class CarStage : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        timeTemp += Time.deltaTime;
-        if (timeTemp >= changeTime)
+        elapsed += Time.deltaTime;
+        if (elapsed >= changeTime)
         {
             // The timer resets to zero instead of subtracting changeTime, so any overshoot past
             // 0.5 s is dropped.
-            timeTemp = 0;
+            elapsed = 0;
             onLight = !onLight;
             for (int i = 0; i < Lights.Length; i++)
             {
@@ -65,9 +65,6 @@ public class CarStage : MonoBehaviour {
     /// </summary>
     public void SetLight(Transform _light, bool _on)
     {
-        Material matOOO = _light.GetComponent<Renderer>().sharedMaterial;
-        Material mat0 = _light.GetChild(0).GetComponent<Renderer>().sharedMaterial;
-        Material mat1 = _light.GetChild(1).GetComponent<Renderer>().sharedMaterial;
         if (_on)
         {
             _light.GetComponent<Renderer>().material = lightOn;

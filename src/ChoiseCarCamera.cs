@@ -17,13 +17,13 @@ public class ChoiseCarCamera : MonoBehaviour {
 
     private float wantedRotationAnglex, wantedRotationAngley;
     private float currentRotationAnglex, currentRotationAngley;
-    private float dist, distTmp;
+    private float dist, currentDist;
     private float distanceTemp;
     public LayerMask isIgnoreColliders;
     private Vector2 ptCache;
 
     //车辆自动旋转速度  
-    private float autoRotateDamping = 30f;
+    private float autoRotateSpeed = 30f;
     private static ChoiseCarCamera _instance;
 
     /// <summary>
@@ -48,7 +48,7 @@ public class ChoiseCarCamera : MonoBehaviour {
 
 	void Start () {
         dist = distance;
-        distTmp = dist;
+        currentDist = dist;
         // Only these two layers can block the camera rays.
         isIgnoreColliders = (1 << LayerMask.NameToLayer("Default")) | (1 << LayerMask.NameToLayer("3D-AD"));
         _ChoiseCarCameraMode = ChoiseCarCameraMode.AUTO;
@@ -60,7 +60,7 @@ public class ChoiseCarCamera : MonoBehaviour {
         {
             case ChoiseCarCameraMode.AUTO:
                 // Auto mode spins the view at 30 degrees per second.
-                x -= autoRotateDamping * Time.deltaTime;
+                x -= autoRotateSpeed * Time.deltaTime;
                 break;
             case ChoiseCarCameraMode.HADE:
 
@@ -97,10 +97,10 @@ public class ChoiseCarCamera : MonoBehaviour {
         }
 
         // Distance is smoothed a second time here, after the ray or pinch result.
-        distTmp = Mathf.Lerp(distTmp, dist, distDamping * Time.deltaTime);
+        currentDist = Mathf.Lerp(currentDist, dist, distDamping * Time.deltaTime);
         transform.rotation = Quaternion.Euler(currentRotationAnglex, currentRotationAngley, 0);
-        // Places the camera distTmp units behind its own forward axis, centred on the target.
-        transform.position = transform.rotation * new Vector3(0.0f, 0.0f, -distTmp) + target.position;
+        // Places the camera currentDist units behind its own forward axis, centred on the target.
+        transform.position = transform.rotation * new Vector3(0.0f, 0.0f, -currentDist) + target.position;
     }
 
     /// <summary>
@@ -109,62 +109,62 @@ public class ChoiseCarCamera : MonoBehaviour {
     private void RayCastSomeThing()
     {
 
-        float item_dist;
+        float minHitDist;
         // Casts from the target toward each near-plane corner. The shortest hit limits the
         // distance, so no corner of the view clips into a wall.
         float hitDist1, hitDist2, hitDist3, hitDist4;
 
         //计算并设置4条射线的位置
-        Vector3 po = GetComponent<Camera>().ViewportToWorldPoint(new Vector3(0, 0, GetComponent<Camera>().nearClipPlane));
-        hitDist1 = LineHit(po);
+        Vector3 corner = GetComponent<Camera>().ViewportToWorldPoint(new Vector3(0, 0, GetComponent<Camera>().nearClipPlane));
+        hitDist1 = LineHit(corner);
 
-        po = GetComponent<Camera>().ViewportToWorldPoint(new Vector3(0, 1, GetComponent<Camera>().nearClipPlane));
-        hitDist2 = LineHit(po);
+        corner = GetComponent<Camera>().ViewportToWorldPoint(new Vector3(0, 1, GetComponent<Camera>().nearClipPlane));
+        hitDist2 = LineHit(corner);
 
-        po = GetComponent<Camera>().ViewportToWorldPoint(new Vector3(1, 1, GetComponent<Camera>().nearClipPlane));
-        hitDist3 = LineHit(po);
+        corner = GetComponent<Camera>().ViewportToWorldPoint(new Vector3(1, 1, GetComponent<Camera>().nearClipPlane));
+        hitDist3 = LineHit(corner);
 
-        po = GetComponent<Camera>().ViewportToWorldPoint(new Vector3(1, 0, GetComponent<Camera>().nearClipPlane));
-        hitDist4 = LineHit(po);
+        corner = GetComponent<Camera>().ViewportToWorldPoint(new Vector3(1, 0, GetComponent<Camera>().nearClipPlane));
+        hitDist4 = LineHit(corner);
 
 
 
         if (hitDist1 < hitDist2)
-            item_dist = hitDist1;
+            minHitDist = hitDist1;
         else
-            item_dist = hitDist2;
+            minHitDist = hitDist2;
 
-        if (hitDist3 < item_dist)
-            item_dist = hitDist3;
+        if (hitDist3 < minHitDist)
+            minHitDist = hitDist3;
 
-        if (hitDist4 < item_dist)
-            item_dist = hitDist4;
+        if (hitDist4 < minHitDist)
+            minHitDist = hitDist4;
 
 
         distance = Mathf.Clamp(distance, distMinLimit, distMaxLimit);
         distanceTemp = distance;
         // If a hit is closer than the wanted distance, the camera uses the hit distance plus 0.2.
-        if (item_dist < distanceTemp)
-            distanceTemp = item_dist + 0.2f;
+        if (minHitDist < distanceTemp)
+            distanceTemp = minHitDist + 0.2f;
         dist = distanceTemp;
     }
 
-    float LineHit(Vector3 po)
+    float LineHit(Vector3 corner)
     {
         RaycastHit colliderdHit;
-        float item_dist;
-        Vector3 po1 = target.position;
-        Vector3 jiazhi = (target.position - po).normalized;
+        float hitDist;
+        Vector3 lineEnd = target.position;
+        Vector3 direction = (target.position - corner).normalized;
         // Each line runs distMaxLimit units from the target, away from the corner.
-        po1 -= distMaxLimit * jiazhi;
+        lineEnd -= distMaxLimit * direction;
 
-        UnityEngine.Debug.DrawLine(target.position, po1, Color.blue);
-        if (Physics.Linecast(target.position, po1, out colliderdHit, isIgnoreColliders))
-            item_dist = Vector3.Distance(target.position, colliderdHit.point);
+        UnityEngine.Debug.DrawLine(target.position, lineEnd, Color.blue);
+        if (Physics.Linecast(target.position, lineEnd, out colliderdHit, isIgnoreColliders))
+            hitDist = Vector3.Distance(target.position, colliderdHit.point);
         else
-            item_dist = distance;
+            hitDist = distance;
 
-        return item_dist;
+        return hitDist;
 
     }
 
@@ -255,11 +255,11 @@ public class ChoiseCarCamera : MonoBehaviour {
 
         // The pinch delta is scaled by frame time. Pinching in moves the camera out, capped at
         // distMaxLimit.
-        float distanceTemp = Time.deltaTime * gesture.deltaPinch;
-        if (distance + distanceTemp >= distMaxLimit)
+        float pinchStep = Time.deltaTime * gesture.deltaPinch;
+        if (distance + pinchStep >= distMaxLimit)
             distance = distMaxLimit;
         else
-            distance += distanceTemp;
+            distance += pinchStep;
     }
 
     void On_PinchOut(Gesture gesture)
@@ -270,12 +270,12 @@ public class ChoiseCarCamera : MonoBehaviour {
         if (_ChoiseCarCameraMode == ChoiseCarCameraMode.AUTO)
             _ChoiseCarCameraMode = ChoiseCarCameraMode.HADE;
 
-        float distanceTemp = Time.deltaTime * gesture.deltaPinch;
+        float pinchStep = Time.deltaTime * gesture.deltaPinch;
         // Pinching out moves the camera closer, floored at distMinLimit.
-        if (distance - distanceTemp <= distMinLimit)
+        if (distance - pinchStep <= distMinLimit)
             distance = distMinLimit;
         else
-            distance -= distanceTemp;
+            distance -= pinchStep;
     }
 
 
@@ -303,9 +303,9 @@ public class ChoiseCarCamera : MonoBehaviour {
             dist = Mathf.Lerp(dist, distance, distDamping * Time.deltaTime);
         }
 
-        distTmp = Mathf.Lerp(distTmp, dist, distDamping * Time.deltaTime);
+        currentDist = Mathf.Lerp(currentDist, dist, distDamping * Time.deltaTime);
         transform.rotation = Quaternion.Euler(currentRotationAnglex, currentRotationAngley, 0);
-        transform.position = transform.rotation * new Vector3(0.0f, 0.0f, -distTmp) + target.position;
+        transform.position = transform.rotation * new Vector3(0.0f, 0.0f, -currentDist) + target.position;
         // A reset returns the camera to auto spin.
         if (_ChoiseCarCameraMode == ChoiseCarCameraMode.HADE)
             _ChoiseCarCameraMode = ChoiseCarCameraMode.AUTO;

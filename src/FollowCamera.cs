@@ -157,37 +157,37 @@ public class FollowCamera : MonoBehaviour {
         if (m_Camera == null)
             return;
 
-        float item_dist;
+        float minHitDist;
         float hitDist1, hitDist2, hitDist3, hitDist4;
 
         //计算并设置4条射线的位置
-        Vector3 po = m_Camera.ViewportToWorldPoint(new Vector3(0, 0, m_Camera.nearClipPlane));
-        hitDist1 = LineHit(po);
+        Vector3 corner = m_Camera.ViewportToWorldPoint(new Vector3(0, 0, m_Camera.nearClipPlane));
+        hitDist1 = LineHit(corner);
 
-        po = m_Camera.ViewportToWorldPoint(new Vector3(0, 1, m_Camera.nearClipPlane));
-        hitDist2 = LineHit(po);
+        corner = m_Camera.ViewportToWorldPoint(new Vector3(0, 1, m_Camera.nearClipPlane));
+        hitDist2 = LineHit(corner);
 
-        po = m_Camera.ViewportToWorldPoint(new Vector3(1, 1, m_Camera.nearClipPlane));
-        hitDist3 = LineHit(po);
+        corner = m_Camera.ViewportToWorldPoint(new Vector3(1, 1, m_Camera.nearClipPlane));
+        hitDist3 = LineHit(corner);
 
-        po = m_Camera.ViewportToWorldPoint(new Vector3(1, 0, m_Camera.nearClipPlane));
-        hitDist4 = LineHit(po);
+        corner = m_Camera.ViewportToWorldPoint(new Vector3(1, 0, m_Camera.nearClipPlane));
+        hitDist4 = LineHit(corner);
 
         if (hitDist1 < hitDist2)
-            item_dist = hitDist1;
+            minHitDist = hitDist1;
         else
-            item_dist = hitDist2;
+            minHitDist = hitDist2;
 
-        if (hitDist3 < item_dist)
-            item_dist = hitDist3;
+        if (hitDist3 < minHitDist)
+            minHitDist = hitDist3;
 
-        if (hitDist4 < item_dist)
-            item_dist = hitDist4;
+        if (hitDist4 < minHitDist)
+            minHitDist = hitDist4;
 
         distance = Mathf.Clamp(distance, distMinLimit, distMaxLimit);
         distanceTemp = distance;
-        if (item_dist < distanceTemp)
-            distanceTemp = item_dist - 0.02f;
+        if (minHitDist < distanceTemp)
+            distanceTemp = minHitDist - 0.02f;
 
         dist = distanceTemp;
     }
@@ -204,58 +204,58 @@ public class FollowCamera : MonoBehaviour {
         if (m_Camera == null)
             return;
 
-        float item_dist;
+        float minHitDist;
         float hitDist1, hitDist2, hitDist3, hitDist4;
 
         //计算并设置4条射线的位置
-        Vector3 po = m_Camera.ViewportToWorldPoint(new Vector3(0, 0, m_Camera.nearClipPlane));
-        hitDist1 = LineHit(po);
+        Vector3 corner = m_Camera.ViewportToWorldPoint(new Vector3(0, 0, m_Camera.nearClipPlane));
+        hitDist1 = LineHit(corner);
 
-        po = m_Camera.ViewportToWorldPoint(new Vector3(0, 1, m_Camera.nearClipPlane));
-        hitDist2 = LineHit(po);
+        corner = m_Camera.ViewportToWorldPoint(new Vector3(0, 1, m_Camera.nearClipPlane));
+        hitDist2 = LineHit(corner);
 
-        po = m_Camera.ViewportToWorldPoint(new Vector3(1, 1, m_Camera.nearClipPlane));
-        hitDist3 = LineHit(po);
+        corner = m_Camera.ViewportToWorldPoint(new Vector3(1, 1, m_Camera.nearClipPlane));
+        hitDist3 = LineHit(corner);
 
-        po = m_Camera.ViewportToWorldPoint(new Vector3(1, 0, m_Camera.nearClipPlane));
-        hitDist4 = LineHit(po);
+        corner = m_Camera.ViewportToWorldPoint(new Vector3(1, 0, m_Camera.nearClipPlane));
+        hitDist4 = LineHit(corner);
 
         if (hitDist1 < hitDist2)
-            item_dist = hitDist1;
+            minHitDist = hitDist1;
         else
-            item_dist = hitDist2;
+            minHitDist = hitDist2;
 
-        if (hitDist3 < item_dist)
-            item_dist = hitDist3;
+        if (hitDist3 < minHitDist)
+            minHitDist = hitDist3;
 
-        if (hitDist4 < item_dist)
-            item_dist = hitDist4;
+        if (hitDist4 < minHitDist)
+            minHitDist = hitDist4;
 
         distance = Mathf.Clamp(distance, distMinLimit, distMaxLimit);
         // The wanted distance is eased, but an obstacle cuts it at once. The camera jumps in and
         // eases back out.
         distanceTemp = Mathf.Lerp(distanceTemp, distance, distDamping * Time.deltaTime);
 
-        if (item_dist < distanceTemp)
-            distanceTemp = item_dist - 0.02f;
+        if (minHitDist < distanceTemp)
+            distanceTemp = minHitDist - 0.02f;
 
         dist = distanceTemp;
     }
 
-    float LineHit(Vector3 po)
+    float LineHit(Vector3 corner)
     {
         RaycastHit colliderdHit;
-        float item_dist;
+        float hitDist;
 
-        Vector3 po1 = CurrentTarget.position;
-        Vector3 jiazhi = (CurrentTarget.position - po).normalized;
-        po1 -= distMaxLimit * jiazhi;
-        UnityEngine.Debug.DrawLine(CurrentTarget.position, po1, Color.blue);
-        if (Physics.Linecast(CurrentTarget.position, po1, out colliderdHit,isChackColliders))
-            item_dist = Vector3.Distance(CurrentTarget.position, colliderdHit.point);
+        Vector3 lineEnd = CurrentTarget.position;
+        Vector3 direction = (CurrentTarget.position - corner).normalized;
+        lineEnd -= distMaxLimit * direction;
+        UnityEngine.Debug.DrawLine(CurrentTarget.position, lineEnd, Color.blue);
+        if (Physics.Linecast(CurrentTarget.position, lineEnd, out colliderdHit,isChackColliders))
+            hitDist = Vector3.Distance(CurrentTarget.position, colliderdHit.point);
         else
-            item_dist = distance+100;
-        return item_dist;
+            hitDist = distance+100;
+        return hitDist;
         
     }
 

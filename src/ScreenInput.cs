@@ -205,7 +205,7 @@ public class ScreenInput : MonoBehaviour
 		if(GameSystem.m_GameState != GameState.Playing || !GameSave.instance.showControl){
 			return;
 		}
-				Vector2 vecotr2;
+				Vector2 pivot;
 
 		float angle = Vector2.Angle (Vector2.up,cache);
 		float distance = Vector2.Distance(start,end);
@@ -225,14 +225,14 @@ public class ScreenInput : MonoBehaviour
 			angle = -angle;
 		}
 				Rect rect = new Rect (originX, originY - height, width, height);
-				vecotr2 = new Vector2 (rect.x + rect.width / 2f, rect.y + rect.height);
-				Matrix4x4 m = GUI.matrix;
+				pivot = new Vector2 (rect.x + rect.width / 2f, rect.y + rect.height);
+				Matrix4x4 matrix = GUI.matrix;
 
-		GUIUtility.RotateAroundPivot (angle, vecotr2);
+		GUIUtility.RotateAroundPivot (angle, pivot);
 
 		GUI.DrawTexture (rect, line);
 
 		// The saved matrix is restored so the rotation does not affect GUI drawn after this.
-		GUI.matrix = m;
+		GUI.matrix = matrix;
 	}
 }

@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public Material material = new Material ();
-		public Material sharedMaterial { get { return material; } }
 	}
 	public class MeshRenderer : Renderer { }
 
