@@ -12,7 +12,7 @@ public class ChoiceCarInfoLine : MonoBehaviour {
 
     int m_TargetValue = 0;
     int m_CurValue = 0;
-    bool ani = false;
+    bool isAnimating = false;
 
     void Awake()
     {
@@ -20,13 +20,13 @@ public class ChoiceCarInfoLine : MonoBehaviour {
         m_ProgressBar.value = 0;
     }
 
-    public void setValue(int curValue)
+    public void setValue(int stat)
     {
-        ani = true;
+        isAnimating = true;
         m_CurValue = 0;
         // The stat is read on a 0–10 scale. For example, 7 gives 70%, and any stat of 10 or more
         // is capped at 100%.
-        int _TargetValue = (int)(curValue / 10.0f * 100);
+        int _TargetValue = (int)(stat / 10.0f * 100);
         if(_TargetValue >= 100)
         {
             _TargetValue = 100;
@@ -37,7 +37,7 @@ public class ChoiceCarInfoLine : MonoBehaviour {
     
     void Update()
     {
-        if(ani)
+        if(isAnimating)
         {
             // The bar gains 2 percent per frame from zero, so 70% takes 35 frames. The TIME
             // constant is not used in this step.
@@ -46,7 +46,7 @@ public class ChoiceCarInfoLine : MonoBehaviour {
             {
                 m_CurValue = m_TargetValue ;
 
-                ani = false;
+                isAnimating = false;
 
 
             }

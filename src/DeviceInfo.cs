@@ -43,15 +43,15 @@ public class DeviceInfo : MonoBehaviour {
 		GUILog.instance.Log("callback_AddressInfo "+str);
 
 		Debug.Log("callback_AddressInfo = "+str);
-		string[] array = str.Split("|"[0]);
-		if(array.Length != 3)
+		string[] parts = str.Split("|"[0]);
+		if(parts.Length != 3)
 			return;
-		else if(array[0].Length != 2)
+		else if(parts[0].Length != 2)
 			return;
 
-		MonoSingleton<Location>.instance.SetCountry(array[0]);
-		MonoSingleton<Location>.instance.SetProvince(array[1]);
-		MonoSingleton<Location>.instance.SetCity(array[2]);
+		MonoSingleton<Location>.instance.SetCountry(parts[0]);
+		MonoSingleton<Location>.instance.SetProvince(parts[1]);
+		MonoSingleton<Location>.instance.SetCity(parts[2]);
 		MonoSingleton<AspNet>.instance.LSK_UpdateUser(MonoSingleton<AspNetSave>.instance.userID, 
 		                                              MonoSingleton<Location>.instance.GetCountry(),
 		                                              MonoSingleton<Location>.instance.GetProvince(),

@@ -89,9 +89,9 @@ public class FailLayer : GamePopUpLayer {
 
 	public void showLayer() {
 		UMengMobclick.instance.GameAnalytics_FailLevel (GameConfig.nLevel);
-		GameObject obj = GameObject.Find ("KGFMapSystem");
-		if (obj) {
-			obj.SetActive(false);
+		GameObject mapSystem = GameObject.Find ("KGFMapSystem");
+		if (mapSystem) {
+			mapSystem.SetActive(false);
 		}
 
 		gameObject.SetActive (true);

@@ -24,23 +24,23 @@ public class GameTools
 
     public static void setScollViewEnble(GameObject parentObj, bool enable)
     {
-        UIDragScrollView[] subObj = parentObj.GetComponentsInChildren<UIDragScrollView>();
-        for (int i = 0; i < subObj.Length; i++)
+        UIDragScrollView[] dragScrollViews = parentObj.GetComponentsInChildren<UIDragScrollView>();
+        for (int i = 0; i < dragScrollViews.Length; i++)
         {
-            Collider collider1 = subObj[i].GetComponent<Collider>();
-            if (collider1 != null)
+            Collider collider = dragScrollViews[i].GetComponent<Collider>();
+            if (collider != null)
             {
-                collider1.enabled = enable;
+                collider.enabled = enable;
             }
         }
     }
 
     public static void setButtonsEnable(GameObject parentObj, bool enable)
     {
-        BoxCollider[] subObj = parentObj.GetComponentsInChildren<BoxCollider>();
-        for (int i = 0; i < subObj.Length; i++)
+        BoxCollider[] colliders = parentObj.GetComponentsInChildren<BoxCollider>();
+        for (int i = 0; i < colliders.Length; i++)
         {
-            subObj[i].enabled = enable;
+            colliders[i].enabled = enable;
         }
     }
 

@@ -54,12 +54,12 @@ public class GotoSomePosition : MonoBehaviour {
         }
     }
 
-    void DrawLine(Vector3[] paths)
+    void DrawLine(Vector3[] corners)
     {
         // Draws Length - 1 segments, e.g. 4 corners give 3. Fewer than two corners draw nothing.
-        for (int i = 0; i < paths.Length - 1; i++)
+        for (int i = 0; i < corners.Length - 1; i++)
         {
-            Debug.DrawLine(paths[i], paths[i + 1], Color.red);
+            Debug.DrawLine(corners[i], corners[i + 1], Color.red);
         }
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Background music singleton; _AudioEnum tracks the current track, with Length meaning none.
+/// Background music singleton; _CurrentMusic tracks the current track, with Length meaning none.
 /// </summary>
 public class MusicControl : MonoSingleton<MusicControl> {
 
@@ -10,7 +10,7 @@ public class MusicControl : MonoSingleton<MusicControl> {
     /// Index 0 is Menu, 1 Game, matching MusicEnum order used as the index.
     /// </summary>
     AudioClip[] _AudioClip = new AudioClip[(int)MusicEnum.Length];
-    MusicEnum _AudioEnum = MusicEnum.Length;
+    MusicEnum _CurrentMusic = MusicEnum.Length;
 
 	void Awake () {
         if (_MusicSource == null)
@@ -40,18 +40,18 @@ public class MusicControl : MonoSingleton<MusicControl> {
     {
         if (!GameSave.instance.sound)
         {
-            _AudioEnum = MusicEnum.Length;
+            _CurrentMusic = MusicEnum.Length;
             return;
         }
         // Asking for the track already playing does not restart it.
-        if (audioenum == _AudioEnum)
+        if (audioenum == _CurrentMusic)
         {
             return;
         }
         if (audioenum==MusicEnum.Length){
             return;
         }
-        _AudioEnum = audioenum;
+        _CurrentMusic = audioenum;
         _MusicSource.Stop();
         _MusicSource.clip = _AudioClip[(int)audioenum];
         _MusicSource.volume = 0.5f;
@@ -69,11 +69,11 @@ public class MusicControl : MonoSingleton<MusicControl> {
     public void ResumeMusic()
     {
         // Resume replays the remembered track; when muted or none was set it clears the state.
-        if (!GameSave.instance.sound ||_AudioEnum==MusicEnum.Length){
-            _AudioEnum = MusicEnum.Length;
+        if (!GameSave.instance.sound ||_CurrentMusic==MusicEnum.Length){
+            _CurrentMusic = MusicEnum.Length;
             return;
         }
-        _MusicSource.clip = _AudioClip[(int)_AudioEnum];
+        _MusicSource.clip = _AudioClip[(int)_CurrentMusic];
         _MusicSource.volume = 0.5f;
         _MusicSource.Play();
         
@@ -85,7 +85,7 @@ public class MusicControl : MonoSingleton<MusicControl> {
         {
             _MusicSource.Stop();
         }
-        _AudioEnum = MusicEnum.Length;
+        _CurrentMusic = MusicEnum.Length;
     }
 
     AudioClip getAudioClip(string path)

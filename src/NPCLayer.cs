@@ -48,10 +48,10 @@ public class NPCLayer : MonoBehaviour
 		go.transform.parent = gameObject.transform;
 		go.transform.localScale = Vector3.one;
 		go.transform.localPosition = Vector3.zero;
-		NPCItem itemGo = go.GetComponent<NPCItem> ();
-		itemGo.GetComponent<UIWidget> ().alpha = 0;
-		m_ArrayListFreezing.Add (itemGo);
-		itemGo.init (index, full);
+		NPCItem newItem = go.GetComponent<NPCItem> ();
+		newItem.GetComponent<UIWidget> ().alpha = 0;
+		m_ArrayListFreezing.Add (newItem);
+		newItem.init (index, full);
 	}
 
 	public void dropBlood (int index, float offset)

@@ -12,21 +12,21 @@ public class ParticleManager
 
 	public static void CreateParks(Vector3 position, int emissionRate)
 	{
-		GameObject gameObj_prefabs = GameObject.Instantiate(Resources.Load("Prefabs/Particles/Sparks_4", typeof(GameObject))) as GameObject ;
-		gameObj_prefabs.transform.position = position;
+		GameObject spawned = GameObject.Instantiate(Resources.Load("Prefabs/Particles/Sparks_4", typeof(GameObject))) as GameObject ;
+		spawned.transform.position = position;
 	}
 
 	public static void CreateChip(Vector3 position, int emissionRate)
 	{
-		GameObject gameObj_prefabs = GameObject.Instantiate(Resources.Load("Prefabs/Particles/Sparks", typeof(GameObject))) as GameObject ;
-		gameObj_prefabs.transform.position = position;
+		GameObject spawned = GameObject.Instantiate(Resources.Load("Prefabs/Particles/Sparks", typeof(GameObject))) as GameObject ;
+		spawned.transform.position = position;
 	}
 
 	public static void ShowDropBlood(Vector3 position, uint blood)
 	{
-		GameObject gameObj_prefabs = GameObject.Instantiate(Resources.Load("Prefabs/InGameUI/UIDropOfBloodPanel", typeof(GameObject))) as GameObject ;
-		gameObj_prefabs.transform.position = position;
-		UIDropOfBloodPanel dropBlood = gameObj_prefabs.GetComponent<UIDropOfBloodPanel>();
+		GameObject spawned = GameObject.Instantiate(Resources.Load("Prefabs/InGameUI/UIDropOfBloodPanel", typeof(GameObject))) as GameObject ;
+		spawned.transform.position = position;
+		UIDropOfBloodPanel dropBlood = spawned.GetComponent<UIDropOfBloodPanel>();
 		dropBlood.bloodNumber = blood;
 		// bloodNumber is set first so OnStart shows the given health loss.
 		dropBlood.OnStart();
@@ -34,13 +34,13 @@ public class ParticleManager
 
 	public static void CreateExplosion(Vector3 position)
 	{
-		GameObject gameObj_prefabs = GameObject.Instantiate(Resources.Load("Prefabs/Particles/Explosion", typeof(GameObject))) as GameObject ;
-		gameObj_prefabs.transform.position = position;
+		GameObject spawned = GameObject.Instantiate(Resources.Load("Prefabs/Particles/Explosion", typeof(GameObject))) as GameObject ;
+		spawned.transform.position = position;
 		if(GameSave.instance.sound)
 		{
 			// The source is added to the spawned explosion, so the sound plays at and with that
 			// object.
-			AudioSource audio = gameObj_prefabs.AddComponent<AudioSource>();
+			AudioSource audio = spawned.AddComponent<AudioSource>();
 			audio.clip = Resources.Load("Audio/Sound/Explosion", typeof(AudioClip)) as AudioClip;
 			audio.volume = 0.5f;
 			audio.Play();
@@ -49,8 +49,8 @@ public class ParticleManager
 
 	public static void CreateAICarShadown(Transform target)
 	{
-		GameObject gameObj_prefabs = GameObject.Instantiate(Resources.Load("Prefabs/AICars/CarShadowProjector", typeof(GameObject))) as GameObject ;
-		AICarShadow aiCarShadow = gameObj_prefabs.GetComponent<AICarShadow>();
+		GameObject spawned = GameObject.Instantiate(Resources.Load("Prefabs/AICars/CarShadowProjector", typeof(GameObject))) as GameObject ;
+		AICarShadow aiCarShadow = spawned.GetComponent<AICarShadow>();
 		// The shadow follows this transform.
 		aiCarShadow.lookAtTarget = target;
 	}

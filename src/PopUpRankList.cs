@@ -215,13 +215,13 @@ public class PopUpRankList : MonoBehaviour {
 					RankUser selfRankUser = new RankUser();
 
 					// The last segment is the player's own line.
-					string[] s = resultSplit[resultSplit.Length-1].Split('|');
-					selfRankUser.name = s[0];
-					selfRankUser.score = System.Convert.ToInt32(s[1]);
-					selfRankUser.country = s[2];
-					selfRankUser.province = s[3];
-					selfRankUser.city = s[4];
-					selfRankUser.rank = System.Convert.ToInt32(s[5]);
+					string[] selfFields = resultSplit[resultSplit.Length-1].Split('|');
+					selfRankUser.name = selfFields[0];
+					selfRankUser.score = System.Convert.ToInt32(selfFields[1]);
+					selfRankUser.country = selfFields[2];
+					selfRankUser.province = selfFields[3];
+					selfRankUser.city = selfFields[4];
+					selfRankUser.rank = System.Convert.ToInt32(selfFields[5]);
 					m_RankOwn.gameObject.SetActive(true);
 					m_RankOwn.updateSelfLine(selfRankUser, ranktype);
 
@@ -234,14 +234,14 @@ public class PopUpRankList : MonoBehaviour {
 					// i-1.
 					for(int i=1; i<resultSplit.Length-1; i++)
 					{
-						string[] s2 = resultSplit[i].Split('|');
+						string[] fields = resultSplit[i].Split('|');
 						RankUser rankUser = new RankUser();
-						rankUser.name = s2[0];
-						rankUser.score = System.Convert.ToInt32(s2[1]);
-						rankUser.country = s2[2];
-						rankUser.province = s2[3];
-						rankUser.city = s2[4];
-						rankUser.rank = System.Convert.ToInt32(s2[5]);
+						rankUser.name = fields[0];
+						rankUser.score = System.Convert.ToInt32(fields[1]);
+						rankUser.country = fields[2];
+						rankUser.province = fields[3];
+						rankUser.city = fields[4];
+						rankUser.rank = System.Convert.ToInt32(fields[5]);
 						// A row is highlighted when its rank equals the player's rank.
 						m_RankItms[i-1].updateLine(rankUser, ranktype, selfRankUser.rank == rankUser.rank);
 						m_RankItms[i-1].gameObject.SetActive(true);

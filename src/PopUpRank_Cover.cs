@@ -114,15 +114,15 @@ public class PopUpRank_Cover : MonoBehaviour {
         setButtonEnable(m_ButtonList, false);
         setButtonEnable(m_ButtonMyInfo, true);
 
-        UILabel label1 = m_ButtonMyInfo.GetComponentInChildren<UILabel>();
-        if (label1)
+        UILabel myInfoLabel = m_ButtonMyInfo.GetComponentInChildren<UILabel>();
+        if (myInfoLabel)
         {
-            label1.text = LanguageLeaderboard.instance.TEXT_Me;
+            myInfoLabel.text = LanguageLeaderboard.instance.TEXT_Me;
         }
-        UILabel label2 = m_ButtonList.GetComponentInChildren<UILabel>();
-        if (label2)
+        UILabel listLabel = m_ButtonList.GetComponentInChildren<UILabel>();
+        if (listLabel)
         {
-            label2.text = LanguageLeaderboard.instance.TEXT_Leanderboard;
+            listLabel.text = LanguageLeaderboard.instance.TEXT_Leanderboard;
         }
 
         m_PopUpRankList.LoadData(PopUpRankList.RankType.Global);

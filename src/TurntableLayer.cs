@@ -116,43 +116,43 @@ public class TurntableLayer : MainUILayer {
             angle += 360;
         }
 
-        int tempIndex = 0;
+        int segmentIndex = 0;
         // Each branch relies on the ones above having failed, so the thresholds must stay in
         // ascending order. For example, 200 degrees gives index 4.
         if (angle > 3.7f && angle < 26.1f)
         {
-            tempIndex = 0;
+            segmentIndex = 0;
         } 
         else if (angle < 84.5f)
         {
-            tempIndex = 1;
+            segmentIndex = 1;
         } 
         else if (angle < 107.3f)
         {
-            tempIndex = 2;
+            segmentIndex = 2;
         } 
         else if (angle < 180.1f)
         {
-            tempIndex = 3;
+            segmentIndex = 3;
         }
         else if (angle < 224.2f)
         {
-            tempIndex = 4;
+            segmentIndex = 4;
         } 
         else if (angle < 267.8f)
         {
-            tempIndex = 5;
+            segmentIndex = 5;
         } 
         else if (angle < 309.4f)
         {
-            tempIndex = 6;
+            segmentIndex = 6;
         }
         else
         {
-            tempIndex = 7;
+            segmentIndex = 7;
         }
       
-        int gold = GameData.instance.getTurntableData(tempIndex).nGold;
+        int gold = GameData.instance.getTurntableData(segmentIndex).nGold;
 		
 		//gameAnalytics打点
 		UMengMobclick.instance.GameAnalytics_Bonus(gold, 1);

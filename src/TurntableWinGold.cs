@@ -8,7 +8,7 @@ public class TurntableWinGold : MonoBehaviour {
 
     private uint m_GoldCur = 0;
     private uint m_GoldTarget = 0;
-    private uint m_GoldOneGold = 0;
+    private uint m_GoldPerCoin = 0;
     private int m_GoldIndex = 0;
 
 	// Use this for initialization
@@ -52,7 +52,7 @@ public class TurntableWinGold : MonoBehaviour {
         m_GoldTarget = m_GoldCur + (uint)(gold % m_SpriteGolds.Length);
         // Integer share per flying coin. 1000 over 8 sprites gives 125 each, and 1001 also gives
         // 125. An empty m_SpriteGolds throws DivideByZeroException.
-        m_GoldOneGold = (uint)(gold/m_SpriteGolds.Length);
+        m_GoldPerCoin = (uint)(gold/m_SpriteGolds.Length);
 
         // The real balance rises at once. Only the shown counter lags behind the coins.
         GoldManager.instance.addGold(gold);
@@ -79,7 +79,7 @@ public class TurntableWinGold : MonoBehaviour {
     {
         MonoSingleton<SoundControl>.instance.PlaySound(SoundEnum.Score);
         // Each coin that lands raises the counter target by one share.
-        m_GoldTarget += m_GoldOneGold;
+        m_GoldTarget += m_GoldPerCoin;
     }
 
 }

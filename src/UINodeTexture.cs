@@ -14,16 +14,16 @@ public class UINodeTexture : MonoBehaviour {
 	/// </summary>
 	void Awake ()
 	{
-		UITexture _Texture = gameObject.GetComponent<UITexture>();
-		if(_Texture == null || name.Equals(string.Empty))
+		UITexture uiTexture = gameObject.GetComponent<UITexture>();
+		if(uiTexture == null || name.Equals(string.Empty))
 			return;
 		// A texture already assigned is left alone.
-		if(_Texture.mainTexture == null)
+		if(uiTexture.mainTexture == null)
 		{
 			string path = "Bytes/Texture/" + name;
-			TextAsset _ta = (TextAsset)Resources.Load(path, typeof(TextAsset));
+			TextAsset textAsset = (TextAsset)Resources.Load(path, typeof(TextAsset));
 			
-			if(!_ta)
+			if(!textAsset)
 			{
 				Debug.LogError("Can't find path:" + path);
 			}
@@ -31,9 +31,9 @@ public class UINodeTexture : MonoBehaviour {
 			{
 				// The 1x1 size is only a placeholder; LoadImage resizes the texture to the decoded
 				// image.
-				Texture2D _tex = new Texture2D(1, 1);
-				_tex.LoadImage(_ta.bytes);
-				_Texture.mainTexture = _tex;
+				Texture2D texture = new Texture2D(1, 1);
+				texture.LoadImage(textAsset.bytes);
+				uiTexture.mainTexture = texture;
 			}
 			
 			Resources.UnloadUnusedAssets();
